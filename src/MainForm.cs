@@ -433,6 +433,7 @@ namespace AnimUI
 			System.Windows.Forms.ColumnHeader columnHeader1 = null;
 			System.ComponentModel.ComponentResourceManager resources = null;
 			System.Windows.Forms.Button RemoveDir = null;
+			System.Windows.Forms.Button LoadMod = null;
 			EnvSetup = null;
 			button2 = null;
 			DiagnosticsGroup = null;
@@ -459,6 +460,7 @@ namespace AnimUI
 			this.m_ModListPanel = new System.Windows.Forms.Panel();
 			MainPanel = new System.Windows.Forms.Panel();
 			EnvSetup = new System.Windows.Forms.Button();
+			LoadMod = new System.Windows.Forms.Button();
 			groupBox2 = new System.Windows.Forms.GroupBox();
 			RemoveDir = new System.Windows.Forms.Button();
 			button2 = new System.Windows.Forms.Button();
@@ -486,6 +488,7 @@ namespace AnimUI
 			MainPanel.Controls.Add(this.m_Launcher);
 			MainPanel.Controls.Add(this.m_AnimErrCorrection);
 			MainPanel.Controls.Add(EnvSetup);
+			MainPanel.Controls.Add(LoadMod);
 			MainPanel.Controls.Add(groupBox2);
 			MainPanel.Controls.Add(DiagnosticsGroup);
 			MainPanel.Controls.Add(this.m_ProcessMods);
@@ -529,6 +532,17 @@ namespace AnimUI
 			EnvSetup.Text = "Rerun Setup";
 			EnvSetup.UseVisualStyleBackColor = true;
 			EnvSetup.Click += new EventHandler(this.OnEnvSetupClick);
+			// 
+			// LoadMod
+			// 
+			LoadMod.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			LoadMod.Location = new System.Drawing.Point(268, 482);
+			LoadMod.Name = "LoadMod";
+			LoadMod.Size = new System.Drawing.Size(75, 23);
+			LoadMod.TabIndex = 3;
+			LoadMod.Text = "Load Mod";
+			LoadMod.UseVisualStyleBackColor = true;
+			LoadMod.Click += new EventHandler(this.OnLoadClick);
 			// 
 			// groupBox2
 			// 
