@@ -12,6 +12,14 @@ namespace AnimUI
 	{
 		private static void Read()
 		{
+			Load(true);
+		}
+
+		/// <summary>
+		/// Fills m_Config from the file; without Overwrite, only the keys that it lacks.
+		/// </summary>
+		private static void Load(Boolean Overwrite)
+		{
 			Threading.ThreadLocker.AutoLock AutoLock = new Threading.ThreadLocker.AutoLock(m_Lock);
 			try
 			{
@@ -36,7 +44,7 @@ namespace AnimUI
 				if (Document.DocumentElement == null || Document.DocumentElement.Name != CONFIG_ROOT)
 					return;
 				foreach (XmlNode Node in Document.DocumentElement.ChildNodes)
-					if (Node is XmlElement)
+					if (Node is XmlElement && (Overwrite || m_Config.ContainsKey(Node.Name) == false))
 						m_Config[Node.Name] = Node.InnerText;
 			}
 			finally { AutoLock.Dispose(); }
@@ -49,6 +57,8 @@ namespace AnimUI
 			{
 				if (m_CanWrite == false)
 					return;
+				// A value set before any was read must not drop the others from the file.
+				Load(false);
 
 				XmlDocument Document = new XmlDocument();
 				XmlElement Root = Document.CreateElement(CONFIG_ROOT);

@@ -103,6 +103,9 @@ namespace AnimUI
 				m_AddMod = new ModDelegate(this.AddMod);
 				m_YesNoPrompt = new String2Delegate(this.YesNoPrompt);
 
+				// Resize and Move also fire while the components are laid out and scaled; those
+				// sizes are not the user's either.
+				m_SuppressResizeEvents = true;
 				//Initialize Component Sizes and the like.
 				InitializeComponent();
 
@@ -115,7 +118,6 @@ namespace AnimUI
 				// Applying the stored position and size fires Resize and Move. Suppressing them
 				// stops those handlers from writing the same values straight back into Config
 				// while the window state is still settling.
-				m_SuppressResizeEvents = true;
 				this.StartPosition = FormStartPosition.Manual;
 				this.Location = new Point(Config.MainGUIx, Config.MainGUIy);
 				this.Size = new Size(Config.MainGUIWidth, Config.MainGUIHeight);

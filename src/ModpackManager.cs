@@ -158,18 +158,18 @@ namespace AnimUI
 			m_Form.ClearMods();
 			AnimModList.Init(Anims);
 
-			Mod Base = Mod.Create(BASE_ANIMS, Anims);
-			if (Base == null)
-			{
-				if (m_Form.YesNoPrompt("Setup", "There are no base animations in " + Anims + ". Set them up from the game's archive now?"))
-					SetupJob();
-				else
-					Output.Warning("There are no base animations in " + Anims + "; Rerun Setup makes them.");
-				return;
-			}
 			// The base animations are the list's first mod, and enabled.
-			if (AnimModList.Contains(Base.RootDirectory.Absolute) == false)
+			if (AnimModList.Contains(Anims + BASE_ANIMS) == false)
 			{
+				Mod Base = Mod.Create(BASE_ANIMS, Anims);
+				if (Base == null)
+				{
+					if (m_Form.YesNoPrompt("Setup", "There are no base animations in " + Anims + ". Set them up from the game's archive now?"))
+						SetupJob();
+					else
+						Output.Warning("There are no base animations in " + Anims + "; Rerun Setup makes them.");
+					return;
+				}
 				AnimModList.set_IsEnabled(Base, true);
 				AnimModList.Move(Base, 0);
 			}
