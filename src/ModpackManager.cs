@@ -308,7 +308,7 @@ namespace AnimUI
 			foreach (String Folder in M.Directories)
 				if (Directory.Exists(Folder))
 					foreach (String Source in Directory.GetFiles(Folder))
-						yield return Source;
+						yield return Folder + System.IO.Path.GetFileName(Source);
 		}
 
 		/// <summary>

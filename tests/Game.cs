@@ -36,6 +36,7 @@ namespace AnimUI.Tests
 			Anims = Root + "Data Files\\Animation\\";
 			Meshes = Root + "Data Files\\Meshes\\";
 			Config.CurrentMorrowindDirectory = Root;
+			Config.ModListDisplayStyle = (int)ModList.Style.Large;
 			Output.Register(this);
 		}
 

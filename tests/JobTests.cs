@@ -37,6 +37,7 @@ namespace AnimUI.Tests
 				G.MakeMod("Lower");
 				G.MakeMod("New");
 				File.WriteAllText(G.Anims + "AnimModList.xml", LIST);
+				Config.ModListDisplayStyle = (int)ModList.Style.Small;
 				G.Start();
 
 				Assert.Equal(new[] { "base_anim", "Upper", "Lower", "New" }, G.ModNames());
@@ -48,6 +49,8 @@ namespace AnimUI.Tests
 				// The cards: the last mod at the top, the base animations at the bottom.
 				List<Control> Shown = Cards(G);
 				Assert.Equal(new[] { "New", "Lower", "Upper", "base_anim" }, Shown.ConvertAll(C => ((IModControl)C).Item.Name).ToArray());
+				for (int i = 1; i < Shown.Count; i++)
+					Assert.True(Shown[i - 1].Bottom <= Shown[i].Top);
 				Assert.False(EnabledBox(Shown[3]).Visible);
 				Assert.True(G.Form.AcceptButton is Button && ((Button)G.Form.AcceptButton).Enabled);
 			}
