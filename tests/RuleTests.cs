@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace AnimUI.Tests
@@ -75,6 +76,27 @@ namespace AnimUI.Tests
 				Assert.Equal(new Size(812, 603), G.Form.Size);
 				Assert.Equal(ModList.Style.Small, G.Find<ModList>(G.Form).DisplayStyle);
 				Assert.NotNull(G.Find<MiniModControl>(G.Form));
+			}
+		}
+
+		[Fact]
+		public void TheMessagesListShowsOutputAndItsMenuCopiesAndClearsIt()
+		{
+			using (Game G = new Game())
+			{
+				G.MakeMod("base_anim");
+				G.Start();
+				ListView Messages = G.Find<ListView>(G.Form);
+				Messages.Items.Clear();
+				Output.Warning("first");
+				Output.Error("second");
+				ToolStripItemCollection Menu = Messages.ContextMenuStrip.Items;
+
+				Menu[1].PerformClick();
+				Assert.Equal("WRN: first\r\nERR: second\r\n", Clipboard.GetText());
+				Assert.Equal(2, Messages.Items[1].ImageIndex);
+				Menu[5].PerformClick();
+				Assert.Empty(Messages.Items);
 			}
 		}
 
