@@ -39,11 +39,10 @@ namespace AnimUI
             m_List.Controls.Clear();
             m_List.RowStyles.Clear();
             m_List.RowCount = m_Mods.Count;
-            // Each control gets its row explicitly; a control keeps its old cell otherwise.
-            for (int Row = 0; Row < m_Mods.Count; Row++)
+            for (int i = m_Mods.Count - 1; i >= 0; i--)
             {
                 m_List.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-                m_List.Controls.Add(m_Mods[m_Mods.Count - 1 - Row] as Control, 0, Row);
+                m_List.Controls.Add(m_Mods[i] as Control);
             }
             m_List.ResumeLayout();
         }

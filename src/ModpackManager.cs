@@ -127,7 +127,7 @@ namespace AnimUI
 				}
 				finally
 				{
-					m_Form.CloseProgress();
+					CloseProgress();
 				}
 			}
 		}
@@ -136,6 +136,35 @@ namespace AnimUI
 		{
 			m_Shown = true;
 			StartWorker();
+		}
+		#endregion
+
+
+		#region Window Calls
+		// Mono may run queued calls out of order while a window opens, so a job waits for each.
+		private void SetCurrentTask(String Task)
+		{
+			m_Form.Invoke(new MethodInvoker(delegate { m_Form.SetCurrentTask(Task); }));
+		}
+
+		private void SetProgress(float Value)
+		{
+			m_Form.Invoke(new MethodInvoker(delegate { m_Form.SetProgress(Value); }));
+		}
+
+		private void ClearMods()
+		{
+			m_Form.Invoke(new MethodInvoker(m_Form.ClearMods));
+		}
+
+		private void AddCard(Mod Item)
+		{
+			m_Form.Invoke(new MethodInvoker(delegate { m_Form.AddMod(Item); }));
+		}
+
+		private void CloseProgress()
+		{
+			m_Form.Invoke(new MethodInvoker(m_Form.CloseProgress));
 		}
 		#endregion
 
@@ -154,8 +183,8 @@ namespace AnimUI
 		private void LoadModsJob()
 		{
 			String Anims = AnimDirectory;
-			m_Form.SetCurrentTask("Loading anim mods from " + Anims);
-			m_Form.ClearMods();
+			SetCurrentTask("Loading anim mods from " + Anims);
+			ClearMods();
 			AnimModList.Init(Anims);
 
 			// The base animations are the list's first mod, and enabled.
@@ -177,8 +206,8 @@ namespace AnimUI
 			Mod[] Mods = AnimModList.GetAllModsSorted();
 			for (int i = 0; i < Mods.Length; i++)
 			{
-				m_Form.SetProgress((float)i / Mods.Length);
-				m_Form.AddMod(Mods[i]);
+				SetProgress((float)i / Mods.Length);
+				AddCard(Mods[i]);
 			}
 
 			// Folders that the list does not hold yet join it at the end, disabled.
@@ -189,7 +218,7 @@ namespace AnimUI
 				{
 					Mod New = Mod.Create(ModPath, Anims);
 					if (New != null)
-						m_Form.AddMod(New);
+						AddCard(New);
 				}
 			}
 		}
@@ -198,7 +227,7 @@ namespace AnimUI
 		private void SetupJob()
 		{
 			String Archive = Config.CurrentMorrowindDirectory + "Data Files\\Morrowind.bsa";
-			m_Form.SetCurrentTask("Reading " + Archive);
+			SetCurrentTask("Reading " + Archive);
 			if (File.Exists(Archive) == false)
 			{
 				Output.Error("The game's archive " + Archive + " is missing; the base animations cannot be set up.");
@@ -227,7 +256,7 @@ namespace AnimUI
 					return;
 				for (Int32 i = 0; i < Found.Count; i++)
 				{
-					m_Form.SetProgress((float)i / Found.Count);
+					SetProgress((float)i / Found.Count);
 					String Name = Reader.FileNames[Found[i]].ToLowerInvariant();
 					String FileName = Name.Substring(Name.LastIndexOf('\\') + 1);
 					BodyType Body = BodyType.Male;
@@ -247,7 +276,7 @@ namespace AnimUI
 
 		private void ProcessModsJob()
 		{
-			m_Form.SetCurrentTask("Applying anim mods");
+			SetCurrentTask("Applying anim mods");
 			Mod[] Mods = AnimModList.GetAllEnabledModsSorted();
 			Dictionary<String, String> Files = ProvidedFiles(Mods);
 			String Meshes = MeshesDirectory;
@@ -255,8 +284,8 @@ namespace AnimUI
 
 			for (int i = 0; i < Mods.Length; i++)
 			{
-				m_Form.SetProgress((float)i / Mods.Length);
-				m_Form.SetCurrentTask("Applying " + Mods[i].Name);
+				SetProgress((float)i / Mods.Length);
+				SetCurrentTask("Applying " + Mods[i].Name);
 				foreach (String Source in ModFiles(Mods[i]))
 				{
 					String Name = System.IO.Path.GetFileName(Source);
@@ -270,7 +299,7 @@ namespace AnimUI
 		// Makes the game's Meshes folder agree with the list
 		private void FixAnimErrorsJob()
 		{
-			m_Form.SetCurrentTask("Looking for animation errors");
+			SetCurrentTask("Looking for animation errors");
 			Dictionary<String, String> Wanted = ProvidedFiles(AnimModList.GetAllEnabledModsSorted());
 			Dictionary<String, String> Listed = ProvidedFiles(AnimModList.GetAllModsSorted());
 			String Meshes = MeshesDirectory;
