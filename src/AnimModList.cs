@@ -440,8 +440,10 @@ namespace AnimUI
 				return;
 			}
 
-			// try to load the image
-			m_Icon = new System.Drawing.Bitmap(R);
+			// try to load the image; read through a stream, which takes the backslash path on Mono too
+			using (FileStream Stream = File.OpenRead(R))
+			using (System.Drawing.Image Loaded = System.Drawing.Image.FromStream(Stream))
+				m_Icon = new System.Drawing.Bitmap(Loaded);
 		}
 		#endregion
 	} // Class

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -33,9 +35,13 @@ namespace AnimUI.Tests
 			using (Game G = new Game())
 			{
 				G.MakeMod("base_anim");
-				G.MakeMod("Upper");
+				String Upper = G.MakeMod("Upper");
 				G.MakeMod("Lower");
 				G.MakeMod("New");
+				File.WriteAllText(Upper + "AnimMod.xml", "<AnimMod><Name>Upper</Name><Icon>icon.png</Icon></AnimMod>");
+				using (Bitmap Icon = new Bitmap(4, 4))
+				using (FileStream Stream = File.Create(Upper + "icon.png"))
+					Icon.Save(Stream, ImageFormat.Png);
 				File.WriteAllText(G.Anims + "AnimModList.xml", LIST);
 				Config.ModListDisplayStyle = (int)ModList.Style.Small;
 				G.Start();
@@ -45,6 +51,7 @@ namespace AnimUI.Tests
 				Assert.False(AnimModList.get_IsEnabled(G.Find("Lower")));
 				Assert.False(AnimModList.get_IsEnabled(G.Find("New")));
 				Assert.Contains(G.Warnings, W => W.Contains("Gone"));
+				Assert.Equal(4, G.Find("Upper").Icon.Width);
 
 				// The cards: the last mod at the top, the base animations at the bottom.
 				List<Control> Shown = Cards(G);
