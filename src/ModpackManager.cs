@@ -237,11 +237,12 @@ namespace AnimUI
 			using (TES_BSA.TES3BSA_Reader Reader = new TES_BSA.TES3BSA_Reader(Archive))
 			{
 				List<Int32> Found = new List<Int32>();
+				String[] FileNames = new String[Reader.FileNames.Length];
 				for (Int32 i = 0; i < Reader.FileNames.Length; i++)
 				{
 					String Name = Reader.FileNames[i].ToLowerInvariant();
-					String FileName = Name.Substring(Name.LastIndexOf('\\') + 1);
-					if (Name.StartsWith("meshes\\") && (FileName.StartsWith("base_anim") || FileName.StartsWith("xbase_anim")))
+					FileNames[i] = Name.Substring(Name.LastIndexOf('\\') + 1);
+					if (Name.StartsWith("meshes\\") && (FileNames[i].StartsWith("base_anim") || FileNames[i].StartsWith("xbase_anim")))
 						Found.Add(i);
 				}
 				if (Found.Count == 0)
@@ -257,8 +258,7 @@ namespace AnimUI
 				for (Int32 i = 0; i < Found.Count; i++)
 				{
 					SetProgress((float)i / Found.Count);
-					String Name = Reader.FileNames[Found[i]].ToLowerInvariant();
-					String FileName = Name.Substring(Name.LastIndexOf('\\') + 1);
+					String FileName = FileNames[Found[i]];
 					BodyType Body = BodyType.Male;
 					if (FileName.Contains("female"))
 						Body = BodyType.Female;
