@@ -136,9 +136,9 @@ namespace AnimUI
         public void Scroll(short Amount)
         {
             // Perform scroll.
-            this.SetDisplayRectLocation(
-                this.DisplayRectangle.Location.X,
-                this.DisplayRectangle.Location.Y + Amount);
+            this.AutoScrollPosition = new System.Drawing.Point(
+                -this.DisplayRectangle.Location.X,
+                -(this.DisplayRectangle.Location.Y + Amount));
             // Positive Amount moves the display rectangle down, which shows content higher up;
             // OnScrollTick passes a negative amount when the cursor is below the control.
             this.AdjustFormScrollbars(VScroll);

@@ -86,6 +86,36 @@ namespace AnimUI.Tests
 		}
 
 		[Fact]
+		public void TheWheelScrollsTheCardsByItsDeltaWithinTheListAndBack()
+		{
+			using (Game G = new Game())
+			{
+				G.MakeMod("base_anim");
+				for (int i = 0; i < 12; i++)
+					G.MakeMod("Mod" + i);
+				G.Start();
+				ModList List = G.Find<ModList>(G.Form);
+				Control Base = Cards(G).Find(C => ((IModControl)C).Item.Name == "base_anim");
+				MethodInfo Wheel = typeof(MainForm).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance);
+				Func<int, int> ScrollBy = Delta =>
+				{
+					Wheel.Invoke(G.Form, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, Delta) });
+					Application.DoEvents();
+					return List.PointToClient(Base.PointToScreen(Point.Empty)).Y;
+				};
+
+				int Start = ScrollBy(0);
+				ScrollBy(-120);
+				Assert.Equal(Start - 240, ScrollBy(-120));
+				Assert.Equal(240, -List.AutoScrollPosition.Y);
+				// The last row, the base animations, ends at the list's bottom.
+				ScrollBy(-30000);
+				Assert.Equal(List.ClientSize.Height, Base.Parent.Bottom);
+				Assert.Equal(Start, ScrollBy(30000));
+			}
+		}
+
+		[Fact]
 		public void AddModTakesAFolderWithAnimModXmlAndReportsOneWithout()
 		{
 			using (Game G = new Game())
