@@ -214,7 +214,7 @@ namespace AnimUI
 			foreach (String Folder in Directory.GetDirectories(Anims))
 			{
 				String ModPath = Anims + System.IO.Path.GetFileName(Folder) + "\\";
-				if (File.Exists(ModPath + Mod.Filename) && AnimModList.Contains(ModPath) == false)
+				if (AnimModList.Contains(ModPath) == false)
 				{
 					Mod New = Mod.Create(ModPath, Anims);
 					if (New != null)
