@@ -93,21 +93,13 @@ internal partial class Module1
     internal static unsafe TiXmlElement* dny(TiXmlNode* c)
     {
         TiXmlNode* node = FirstChild(c);
-        while (node != null && NodeType(node) != TINYXML_ELEMENT)
-        {
-            node = NextSibling(node);
-        }
-        return (TiXmlElement*)node;
+        return (node == null || NodeType(node) == TINYXML_ELEMENT) ? (TiXmlElement*)node : dnw(node);
     }
     // FirstChildElement(value)
     internal static unsafe TiXmlElement* dnz(TiXmlNode* c, sbyte* _value)
     {
         TiXmlNode* node = dnt(c, _value);
-        while (node != null && NodeType(node) != TINYXML_ELEMENT)
-        {
-            node = dnv(node, _value);
-        }
-        return (TiXmlElement*)node;
+        return (node == null || NodeType(node) == TINYXML_ELEMENT) ? (TiXmlElement*)node : dnx(node, _value);
     }
     // GetDocument: the first ancestor, or the node itself, that is a document
     internal static unsafe TiXmlDocument* doa(TiXmlNode* c)
