@@ -122,9 +122,10 @@ namespace AnimUI
         /// </summary>
         public void Clear()
         {
-            // The controls are removed from the panel but not disposed, and their mouse handlers
-            // stay attached.
+            // The controls are removed from the panel and disposed.
             m_List.Controls.Clear();
+            foreach (IModControl Item in m_Mods)
+                ((Control)Item).Dispose();
             m_Mods.Clear();
         }
 
@@ -505,10 +506,10 @@ namespace AnimUI
                 return;
 
             // Go down?
-            if (this.PointToScreen(new System.Drawing.Point(0, this.Bottom)).Y < Cursor.Position.Y)
+            if (this.PointToScreen(new System.Drawing.Point(0, this.Height)).Y < Cursor.Position.Y)
                 this.Scroll((short)(-Config.ScrollSpeed));
             // Go up?
-            else if (this.PointToScreen(new System.Drawing.Point(0, this.Top)).Y > Cursor.Position.Y)
+            else if (this.PointToScreen(new System.Drawing.Point(0, 0)).Y > Cursor.Position.Y)
                 this.Scroll((short)(Config.ScrollSpeed));
             
         }

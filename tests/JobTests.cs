@@ -85,15 +85,21 @@ namespace AnimUI.Tests
 			}
 		}
 
+		private static Game StartWithTwelveMods()
+		{
+			Game G = new Game();
+			G.MakeMod("base_anim");
+			for (int i = 0; i < 12; i++)
+				G.MakeMod("Mod" + i);
+			G.Start();
+			return G;
+		}
+
 		[Fact]
 		public void TheWheelScrollsTheCardsByItsDeltaWithinTheListAndBack()
 		{
-			using (Game G = new Game())
+			using (Game G = StartWithTwelveMods())
 			{
-				G.MakeMod("base_anim");
-				for (int i = 0; i < 12; i++)
-					G.MakeMod("Mod" + i);
-				G.Start();
 				ModList List = G.Find<ModList>(G.Form);
 				Control Base = Cards(G).Find(C => ((IModControl)C).Item.Name == "base_anim");
 				MethodInfo Wheel = typeof(MainForm).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -112,6 +118,30 @@ namespace AnimUI.Tests
 				ScrollBy(-30000);
 				Assert.Equal(List.ClientSize.Height, Base.Parent.Bottom);
 				Assert.Equal(Start, ScrollBy(30000));
+			}
+		}
+
+		[Fact]
+		public void DraggingJustBelowTheListScrollsItDownAndJustInsideItDoesNot()
+		{
+			using (Game G = StartWithTwelveMods())
+			{
+				ModList List = G.Find<ModList>(G.Form);
+				// The list lies 40 pixels below its parent's top.
+				List.Parent.Padding = new Padding(0, 40, 0, 0);
+				Application.DoEvents();
+				typeof(ModList).GetField("m_Dragging", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(List, Cards(G)[0]);
+				MethodInfo Tick = typeof(ModList).GetMethod("OnScrollTick", BindingFlags.NonPublic | BindingFlags.Instance);
+				Func<int, int> TickAt = Y =>
+				{
+					Cursor.Position = List.PointToScreen(new Point(10, Y));
+					Tick.Invoke(List, new object[] { null, null });
+					return -List.AutoScrollPosition.Y;
+				};
+
+				Assert.Equal(Config.ScrollSpeed, TickAt(List.Height + 10));
+				Assert.Equal(Config.ScrollSpeed, TickAt(10));
+				Assert.Equal(0, TickAt(-10));
 			}
 		}
 
