@@ -41,7 +41,10 @@ namespace AnimUI
             // A value in 0..1 maps to 0..100, e.g. 0.426 gives 43. Anything else, NaN included,
             // switches to an endless marquee.
             if (0 <= Percentage && Percentage <= 1)
+            {
+                m_Progress.Style = ProgressBarStyle.Continuous;
                 m_Progress.Value = (int)Math.Round(100 * Percentage);
+            }
             else
             {
                 m_Progress.Style = ProgressBarStyle.Marquee;
@@ -80,8 +83,12 @@ namespace AnimUI
 
         protected override void OnClosing(CancelEventArgs e)
         {
-            // Closing only hides the dialog, so the same instance can be shown again; Dispose must
-            // be called to free it.
+            // Closing by the user or by Close() only hides the dialog, so the same instance can be
+            // shown again; Dispose must be called to free it. Any other close, such as the
+            // owner's, goes ahead.
+            FormClosingEventArgs Args = e as FormClosingEventArgs;
+            if (Args != null && Args.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             this.Hide();
         }
