@@ -86,7 +86,7 @@ namespace AnimUI
 
 			try
 			{
-				this.CreateGraphics();
+				this.CreateGraphics().Dispose();
 
 				//Initialize progress delegates
 				m_Progress = new ProgressDialog(this);
@@ -144,7 +144,7 @@ namespace AnimUI
 				// If any setup step throws, the partly built form is disposed before the exception
 				// leaves the constructor.
 				if (!succeeded)
-					base.Dispose(true);
+					this.Dispose(true);
 			}
 		}
 		/// <summary>
@@ -786,18 +786,18 @@ namespace AnimUI
 
 			//If the current morrowind directory is not in the list, and isn't empty; append it to
 			//the list.
-			if(!string.IsNullOrEmpty(Config.CurrentMorrowindDirectory) && !m_Directory.Items.Contains(
-				Config.CurrentMorrowindDirectory))
+			if(!string.IsNullOrEmpty(Config.CurrentMorrowindDirectory))
 			{
-				//Throwing in a directory slash replacement / appender here is a little redundant,
-				//but just to be safe it shouldn't be that slow.
+				//The slashes and the trailing \ are fixed before the list is searched, so a listed
+				//directory written another way is not added twice.
 				Config.CurrentMorrowindDirectory = Config.CurrentMorrowindDirectory.Replace('/', '\\');
 				//Some mod managers do not append a trailing \ on the directory path, do it ourselves.
 				if(!Config.CurrentMorrowindDirectory.EndsWith("\\"))
 					Config.CurrentMorrowindDirectory += "\\";
 			
 				//Only load rooted paths - we reserve relative links for future mods.
-				if(System.IO.Path.IsPathRooted(Config.CurrentMorrowindDirectory))
+				if(System.IO.Path.IsPathRooted(Config.CurrentMorrowindDirectory) && !m_Directory.Items.Contains(
+					Config.CurrentMorrowindDirectory))
 					m_Directory.Items.Add(Config.CurrentMorrowindDirectory);
 			}
 
@@ -845,7 +845,10 @@ namespace AnimUI
 					// A missing key or a missing value both leave Path null, which leads to the
 					// warning below.
 					if(Morrowind != null)
+					{
 						Path = (string)Morrowind.GetValue("Installed Path");
+						Morrowind.Close();
+					}
 					//Morrowind doesn't have a registry entry or the entry is broken,
 					//so morrowind is probably not installed properly.
 					if(string.IsNullOrEmpty(Path))
