@@ -5,11 +5,11 @@ using Niflib;
 
 internal partial class Module1
 {
-    internal static unsafe std.mz._Node** RootSlot(std.TreeMap* c)
+    internal static unsafe std._Tree_nod._Node** RootSlot(std.TreeMap* c)
     {
         // The root is kept in the parent slot of the head node stored at offset 24 of the map.
         // Writing through this slot replaces the root.
-        std.mz._Node** result = ParentSlot(*(std.mz._Node**)((byte*)c + 24));
+        std._Tree_nod._Node** result = ParentSlot(*(std._Tree_nod._Node**)((byte*)c + 24));
         return result;
     }
     /// <summary>
@@ -17,9 +17,9 @@ internal partial class Module1
     /// that child's right child. The left child must be a real node. The in-order sequence of keys
     /// is unchanged.
     /// </summary>
-    internal static unsafe void RotateRight(std.TreeMap* c, std.mz._Node* _Wherenode)
+    internal static unsafe void RotateRight(std.TreeMap* c, std._Tree_nod._Node* _Wherenode)
     {
-        std.mz._Node* node = *LeftChildSlot(_Wherenode);
+        std._Tree_nod._Node* node = *LeftChildSlot(_Wherenode);
         *LeftChildSlot(_Wherenode) = *RightChildSlot(node);
         // All leaves share the nil sentinel, so a parent link is set only on a real node and the
         // sentinel keeps its own.
@@ -59,8 +59,8 @@ internal partial class Module1
     }
     internal static unsafe void MoveToPrevious(std.TreeMap.const_iterator* c)
     {
-        std.mz._Node** current = (std.mz._Node**)((byte*)c + 4);
-        if (!bao((std._Iterator_base_aux*)c))
+        std._Tree_nod._Node** current = (std._Tree_nod._Node**)((byte*)c + 4);
+        if (!HasIteratorContainer((std._Iterator_base_aux*)c))
         {
             _invalid_parameter_noinfo();
         }
@@ -81,7 +81,7 @@ internal partial class Module1
         }
         else
         {
-            std.mz._Node* pNode;
+            std._Tree_nod._Node* pNode;
             // With no left subtree, climb while the current node is a left child. The first parent
             // reached from a right child is the predecessor.
             while (true)
@@ -103,8 +103,8 @@ internal partial class Module1
     }
     internal static unsafe void MoveToNext(std.TreeMap.const_iterator* c)
     {
-        std.mz._Node** current = (std.mz._Node**)((byte*)c + 4);
-        if (!bao((std._Iterator_base_aux*)c))
+        std._Tree_nod._Node** current = (std._Tree_nod._Node**)((byte*)c + 4);
+        if (!HasIteratorContainer((std._Iterator_base_aux*)c))
         {
             _invalid_parameter_noinfo();
         }
@@ -119,7 +119,7 @@ internal partial class Module1
         }
         else
         {
-            std.mz._Node* pNode;
+            std._Tree_nod._Node* pNode;
             while (true)
             {
                 // Climb while the current node is a right child. The first parent reached from a
@@ -168,10 +168,10 @@ internal partial class Module1
     /// Frees every node below _Rootnode. A nil _Rootnode frees nothing. The map's head and root
     /// links are left as they were.
     /// </summary>
-    internal static unsafe void EraseSubtree(std.TreeMap* c, std.mz._Node* _Rootnode)
+    internal static unsafe void EraseSubtree(std.TreeMap* c, std._Tree_nod._Node* _Rootnode)
     {
         std.NodeAllocator* allocator = (std.NodeAllocator*)((byte*)c + 12);
-        std.mz._Node* ptr = _Rootnode;
+        std._Tree_nod._Node* ptr = _Rootnode;
         while (*NodeIsNilFlag(ptr) == 0)
         {
             EraseSubtree(c, *RightChildSlot(ptr));
@@ -190,7 +190,7 @@ internal partial class Module1
     /// _Pnode must be a real node. The walk stops at the node whose right child is the nil
     /// sentinel, which holds the largest key in that subtree.
     /// </summary>
-    internal static unsafe std.mz._Node* MaxNode(std.mz._Node* _Pnode)
+    internal static unsafe std._Tree_nod._Node* MaxNode(std._Tree_nod._Node* _Pnode)
     {
         while (*NodeIsNilFlag(*RightChildSlot(_Pnode)) == 0)
         {
@@ -202,7 +202,7 @@ internal partial class Module1
     /// Mirror of MaxNode: returns the leftmost real node, which holds the smallest key in the
     /// subtree.
     /// </summary>
-    internal static unsafe std.mz._Node* MinNode(std.mz._Node* _Pnode)
+    internal static unsafe std._Tree_nod._Node* MinNode(std._Tree_nod._Node* _Pnode)
     {
         while (*NodeIsNilFlag(*LeftChildSlot(_Pnode)) == 0)
         {
@@ -219,30 +219,30 @@ internal partial class Module1
         }
         return num;
     }
-    internal static unsafe std.mz._Node* AllocateNodes(std.NodeAllocator* c, uint _Count)
+    internal static unsafe std._Tree_nod._Node* AllocateNodes(std.NodeAllocator* c, uint _Count)
     {
-        std.mz._Node* result = csy(_Count, null);
+        std._Tree_nod._Node* result = AllocateNodeMemory(_Count, null);
         return result;
     }
-    internal static unsafe void DestroyNode(std.NodeAllocator* c, std.mz._Node* _Ptr)
+    internal static unsafe void DestroyNode(std.NodeAllocator* c, std._Tree_nod._Node* _Ptr)
     {
         DestroyNodeObject(_Ptr);
     }
-    internal static unsafe void ConstructNodePointer(std.NodePointerAllocator* c, std.mz._Node** _Ptr, std.mz._Node** _Val)
+    internal static unsafe void ConstructNodePointer(std.NodePointerAllocator* c, std._Tree_nod._Node** _Ptr, std._Tree_nod._Node** _Val)
     {
         ConstructNodePointerAt(_Ptr, _Val);
     }
     internal static unsafe std.SequenceIterator* AdvanceSequenceIterator(std.SequenceIterator* c, int _Off)
     {
-        if (!bao((std._Iterator_base_aux*)c))
+        if (!HasIteratorContainer((std._Iterator_base_aux*)c))
         {
             _invalid_parameter_noinfo();
         }
         // Elements are 80 bytes, so an _Off of 3 moves the pointer at offset 4 by 240 bytes. The
-        // new position must lie between the pointers at offsets 12 and 16 of what bam returns, and
+        // new position must lie between the pointers at offsets 12 and 16 of what IteratorContainer returns, and
         // the end itself is allowed. Comparisons are unsigned 32-bit, matching the 32-bit pointer
         // layout used throughout.
-        if ((uint)(*(int*)((byte*)c + 4) + _Off * 80) > *(uint*)((byte*)bam((std._Iterator_base_aux*)c) + 16) || (uint)(*(int*)((byte*)c + 4) + _Off * 80) < *(uint*)((byte*)bam((std._Iterator_base_aux*)c) + 12))
+        if ((uint)(*(int*)((byte*)c + 4) + _Off * 80) > *(uint*)((byte*)IteratorContainer((std._Iterator_base_aux*)c) + 16) || (uint)(*(int*)((byte*)c + 4) + _Off * 80) < *(uint*)((byte*)IteratorContainer((std._Iterator_base_aux*)c) + 12))
         {
             _invalid_parameter_noinfo();
         }
@@ -254,7 +254,7 @@ internal partial class Module1
     internal static unsafe bool SequenceIteratorEquals(std.SequenceIterator* c, std.SequenceIterator* _Right)
     {
         // Both checks run before comparing. Equality means the same element address at offset 4.
-        if (!bao((std._Iterator_base_aux*)c) || !ban((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
+        if (!HasIteratorContainer((std._Iterator_base_aux*)c) || !SameIteratorContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -270,19 +270,19 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        bal((std._Iterator_base_aux*)c, _Pvector);
+        SetIteratorContainer((std._Iterator_base_aux*)c, _Pvector);
         *(std.StorageBlock**)((byte*)c + 4) = _Ptr;
         return c;
     }
     internal static unsafe std.EntryIterator* AdvanceEntryIterator(std.EntryIterator* c, int _Off)
     {
-        if (!bao((std._Iterator_base_aux*)c))
+        if (!HasIteratorContainer((std._Iterator_base_aux*)c))
         {
             _invalid_parameter_noinfo();
         }
         // The same rule as the sequence iterator, with 28-byte elements: an _Off of -2 moves back
         // 56 bytes.
-        if ((uint)(*(int*)((byte*)c + 4) + _Off * 28) > *(uint*)((byte*)bam((std._Iterator_base_aux*)c) + 16) || (uint)(*(int*)((byte*)c + 4) + _Off * 28) < *(uint*)((byte*)bam((std._Iterator_base_aux*)c) + 12))
+        if ((uint)(*(int*)((byte*)c + 4) + _Off * 28) > *(uint*)((byte*)IteratorContainer((std._Iterator_base_aux*)c) + 16) || (uint)(*(int*)((byte*)c + 4) + _Off * 28) < *(uint*)((byte*)IteratorContainer((std._Iterator_base_aux*)c) + 12))
         {
             _invalid_parameter_noinfo();
         }
@@ -293,7 +293,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool EntryIteratorEquals(std.EntryIterator* c, std.EntryIterator* _Right)
     {
-        if (!bao((std._Iterator_base_aux*)c) || !ban((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
+        if (!HasIteratorContainer((std._Iterator_base_aux*)c) || !SameIteratorContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -307,7 +307,7 @@ internal partial class Module1
     }
     internal static unsafe std.IteratorBaseRef* ConstructIteratorBaseRef(std.IteratorBaseRef* c)
     {
-        bak((std._Iterator_base_aux*)c);
+        ResetIteratorContainer((std._Iterator_base_aux*)c);
         return c;
     }
 
@@ -384,12 +384,12 @@ internal partial class Module1
     }
     internal static unsafe AnimCurve* CopyAnimCurveRange(std.AnimCurveList* c, AnimCurve* _First, AnimCurve* _Last, AnimCurve* _Ptr)
     {
-        AnimCurve* result = ckm(_First, _Last, _Ptr, (std.BufferBlock*)((byte*)c + 8));
+        AnimCurve* result = UninitializedCopyAnimCurves(_First, _Last, _Ptr, (std.BufferBlock*)((byte*)c + 8));
         return result;
     }
     internal static unsafe AnimUI.Sequence* CopySequenceRange(std.NodeElement* c, AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Ptr)
     {
-        AnimUI.Sequence* result = cth(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
+        AnimUI.Sequence* result = UninitializedCopySequences(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
         return result;
     }
     internal static unsafe std.ContainerAllocator* ConstructAllocatorFromLabelBlock(std.ContainerAllocator* c, std.LabelBlock* d)
@@ -398,19 +398,19 @@ internal partial class Module1
     }
     internal static unsafe AnimUI.Sequence* MoveSequenceRange(std.NodeElement* c, AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Ptr)
     {
-        AnimUI.Sequence* result = cti(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
+        AnimUI.Sequence* result = UninitializedMoveSequences(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
         return result;
     }
     internal static unsafe std.StorageBlock* CopyStorageRange(std.EntryVectorAllocator* c, std.StorageBlock* _First, std.StorageBlock* _Last, std.StorageBlock* _Ptr)
     {
-        std.StorageBlock* result = ctq(_First, _Last, _Ptr, (std.CopyHelper*)((byte*)c + 8));
+        std.StorageBlock* result = UninitializedCopyStorage(_First, _Last, _Ptr, (std.CopyHelper*)((byte*)c + 8));
         return result;
     }
     internal static unsafe std.ContainerAllocator* ConstructAllocatorFromCopyHelper(std.ContainerAllocator* c, std.CopyHelper* d)
     {
         return c;
     }
-    internal static unsafe void DestroyNodePointer(std.mz._Node** _Ptr)
+    internal static unsafe void DestroyNodePointer(std._Tree_nod._Node** _Ptr)
     {
     }
     internal static unsafe std.NodePointerAllocator* ConstructNodePointerAllocator(std.NodePointerAllocator* c, std.MoveHelper* d)
@@ -421,13 +421,13 @@ internal partial class Module1
     {
         return c;
     }
-    internal static unsafe void DestroyNodeObject(std.mz._Node* _Ptr)
+    internal static unsafe void DestroyNodeObject(std._Tree_nod._Node* _Ptr)
     {
         NodeScalarDelete(_Ptr, 0u);
     }
-    internal static unsafe void ConstructNodePointerAt(std.mz._Node** _Ptr, std.mz._Node** _Val)
+    internal static unsafe void ConstructNodePointerAt(std._Tree_nod._Node** _Ptr, std._Tree_nod._Node** _Val)
     {
-        std.mz._Node** ptr = (std.mz._Node**)(@new(4u, (void*)_Ptr));
+        std._Tree_nod._Node** ptr = (std._Tree_nod._Node**)(@new(4u, (void*)_Ptr));
         if (ptr != null)
         {
             *ptr = *_Val;
@@ -441,7 +441,7 @@ internal partial class Module1
     /// Bit 0 of d decides whether the memory is freed after the destructor runs. With 0, only the
     /// destructor runs.
     /// </summary>
-    internal static unsafe void* NodeScalarDelete(std.mz._Node* c, uint d)
+    internal static unsafe void* NodeScalarDelete(std._Tree_nod._Node* c, uint d)
     {
         NodeDestructor(c);
         if ((d & 1u) != 0u)
@@ -450,9 +450,9 @@ internal partial class Module1
         }
         return (void*)c;
     }
-    internal static unsafe void NodeDestructor(std.mz._Node* c)
+    internal static unsafe void NodeDestructor(std._Tree_nod._Node* c)
     {
-        cnb((std.NodeHead*)((byte*)c + 12));
+        DestroyNodeValue((std.NodeHead*)((byte*)c + 12));
     }
     internal static unsafe AnimUI.Sequence* UncheckedSequenceBase(AnimUI.Sequence** _It)
     {
@@ -505,7 +505,7 @@ internal partial class Module1
     {
         while (_First != _Last)
         {
-            dhm(_First, _Val);
+            AssignStorage(_First, _Val);
             _First = (std.StorageBlock*)((byte*)_First + 28);
         }
     }
@@ -515,7 +515,7 @@ internal partial class Module1
     }
     internal static unsafe void ConstructStorage(std.CopyHelper* c, std.StorageBlock* _Ptr, std.StorageBlock* _Val)
     {
-        cue(_Ptr, _Val);
+        CopyConstructStorage(_Ptr, _Val);
     }
     internal static unsafe void DestroyStorage(std.CopyHelper* c, std.StorageBlock* _Ptr)
     {
@@ -541,7 +541,7 @@ internal partial class Module1
     }
     internal static unsafe AnimUI.Sequence* UninitializedMoveSequenceRange(AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Dest, std.LinkBlock* _Al, std._Undefined_move_tag moveCategory, std._Range_checked_iterator_tag rangeCheck)
     {
-        AnimUI.Sequence* result = cth(_First, _Last, _Dest, _Al);
+        AnimUI.Sequence* result = UninitializedCopySequences(_First, _Last, _Dest, _Al);
         return result;
     }
     internal static unsafe std.StorageBlock* UncheckedStorageBase(std.StorageBlock** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
@@ -552,7 +552,7 @@ internal partial class Module1
     {
         while (_First != _Last)
         {
-            dhm(_Dest, _First);
+            AssignStorage(_Dest, _First);
             _Dest = (std.StorageBlock*)((byte*)_Dest + 28);
             _First = (std.StorageBlock*)((byte*)_First + 28);
         }
@@ -578,7 +578,7 @@ internal partial class Module1
     }
     internal static unsafe void* StorageScalarDelete(std.StorageBlock* c, uint d)
     {
-        dgo(c);
+        StorageDestructor(c);
         if ((d & 1u) != 0u)
         {
             delete((void*)c);
@@ -602,7 +602,7 @@ internal partial class Module1
     }
     internal static unsafe void SwapStorage(std.StorageBlock* _Left, std.StorageBlock* _Right)
     {
-        dks(_Left, _Right);
+        SwapStorageContents(_Left, _Right);
     }
     internal static float fabsf(float _X)
     {
@@ -614,9 +614,9 @@ internal partial class Module1
     }
     internal unsafe static AnimCurve* AnimCurveAt(std.AnimCurveList* c, uint _Pos)
     {
-        // Positions not below brn(c) are reported. Elements are 108 bytes, so position 2 starts
+        // Positions not below AnimCurveCount(c) are reported. Elements are 108 bytes, so position 2 starts
         // 216 bytes past the pointer at offset 12.
-        if (_Pos >= brn(c))
+        if (_Pos >= AnimCurveCount(c))
         {
             _invalid_parameter_noinfo();
         }
@@ -739,7 +739,7 @@ internal partial class Module1
     }
     internal static unsafe sbyte* NodeValue(TiXmlNode* c)
     {
-        return dgp((std.StorageBlock*)((byte*)c + 32));
+        return StorageText((std.StorageBlock*)((byte*)c + 32));
     }
     internal static unsafe std.StorageBlock* NodeValueString(TiXmlNode* c)
     {
@@ -747,7 +747,7 @@ internal partial class Module1
     }
     internal static unsafe void SetNodeValue(TiXmlNode* c, sbyte* _value)
     {
-        dhm((std.StorageBlock*)((byte*)c + 32), _value);
+        AssignStorage((std.StorageBlock*)((byte*)c + 32), _value);
     }
     internal static unsafe TiXmlNode* FirstChild(TiXmlNode* c)
     {
@@ -759,7 +759,7 @@ internal partial class Module1
     }
     internal static unsafe TiXmlNode* FirstChild(TiXmlNode* c, sbyte* _value)
     {
-        return dnt(c, _value);
+        return FindFirstChild(c, _value);
     }
     internal static unsafe TiXmlNode* LastChild(TiXmlNode* c)
     {
@@ -775,23 +775,23 @@ internal partial class Module1
     }
     internal static unsafe TiXmlNode* NextSibling(TiXmlNode* c, sbyte* _next)
     {
-        return dnv(c, _next);
+        return FindNextSibling(c, _next);
     }
     internal static unsafe TiXmlElement* NextSiblingElement(TiXmlNode* c)
     {
-        return dnw(c);
+        return FindNextSiblingElement(c);
     }
     internal static unsafe TiXmlElement* NextSiblingElement(TiXmlNode* c, sbyte* _next)
     {
-        return dnx(c, _next);
+        return FindNextSiblingElement(c, _next);
     }
     internal static unsafe TiXmlElement* FirstChildElement(TiXmlNode* c)
     {
-        return dny(c);
+        return FindFirstChildElement(c);
     }
     internal static unsafe TiXmlElement* FirstChildElement(TiXmlNode* c, sbyte* _value)
     {
-        return dnz(c, _value);
+        return FindFirstChildElement(c, _value);
     }
     /// <summary>
     /// The node kind is read from offset 20 and matches TinyXML's node type values.
@@ -802,7 +802,7 @@ internal partial class Module1
     }
     internal static unsafe TiXmlDocument* GetDocument(TiXmlNode* c)
     {
-        return doa(c);
+        return FindDocument(c);
     }
     /// <summary>
     /// Every conversion from a plain TiXmlNode gives null. The typed overloads further down return
@@ -858,11 +858,11 @@ internal partial class Module1
     }
     internal static unsafe sbyte* AttributeName(TiXmlAttribute* c)
     {
-        return dgp((std.StorageBlock*)((byte*)c + 20));
+        return StorageText((std.StorageBlock*)((byte*)c + 20));
     }
     internal static unsafe sbyte* AttributeValue(TiXmlAttribute* c)
     {
-        return dgp((std.StorageBlock*)((byte*)c + 48));
+        return StorageText((std.StorageBlock*)((byte*)c + 48));
     }
     internal static unsafe std.StorageBlock* AttributeValueString(TiXmlAttribute* c)
     {
@@ -870,15 +870,15 @@ internal partial class Module1
     }
     internal static unsafe void SetAttributeValue(TiXmlAttribute* c, sbyte* _value)
     {
-        dhm((std.StorageBlock*)((byte*)c + 48), _value);
+        AssignStorage((std.StorageBlock*)((byte*)c + 48), _value);
     }
     internal static unsafe void SetAttributeValue(TiXmlAttribute* c, std.StorageBlock* _value)
     {
-        dhm((std.StorageBlock*)((byte*)c + 48), _value);
+        AssignStorage((std.StorageBlock*)((byte*)c + 48), _value);
     }
     internal static unsafe void PrintAttribute(TiXmlAttribute* c, _iobuf* cfile, int depth)
     {
-        cwg(c, cfile, depth, null);
+        PrintAttributeText(c, cfile, depth, null);
     }
     /// <summary>
     /// The attribute list is circular around a sentinel inside the set. When the link at offset 80
@@ -913,7 +913,7 @@ internal partial class Module1
     }
     internal static unsafe TiXmlAttribute* FindAttribute(TiXmlAttributeSet* c, std.StorageBlock* _name)
     {
-        return doj(c, _name);
+        return FindAttributeByName(c, _name);
     }
     internal static unsafe TiXmlElement* ToElement(TiXmlElement* c)
     {

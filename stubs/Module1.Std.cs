@@ -11,40 +11,40 @@ internal partial class Module1
     private const int STRING_BUFFER = 16;
 
     // Tree node links
-    internal static unsafe std.mz._Node** LeftChildSlot(std.mz._Node* node)
+    internal static unsafe std._Tree_nod._Node** LeftChildSlot(std._Tree_nod._Node* node)
     {
-        return (std.mz._Node**)((byte*)node + 0);
+        return (std._Tree_nod._Node**)((byte*)node + 0);
     }
-    internal static unsafe std.mz._Node** ParentSlot(std.mz._Node* node)
+    internal static unsafe std._Tree_nod._Node** ParentSlot(std._Tree_nod._Node* node)
     {
-        return (std.mz._Node**)((byte*)node + 4);
+        return (std._Tree_nod._Node**)((byte*)node + 4);
     }
-    internal static unsafe std.mz._Node** RightChildSlot(std.mz._Node* node)
+    internal static unsafe std._Tree_nod._Node** RightChildSlot(std._Tree_nod._Node* node)
     {
-        return (std.mz._Node**)((byte*)node + 8);
+        return (std._Tree_nod._Node**)((byte*)node + 8);
     }
-    internal static unsafe sbyte* NodeIsNilFlag(std.mz._Node* node)
+    internal static unsafe sbyte* NodeIsNilFlag(std._Tree_nod._Node* node)
     {
         return (sbyte*)((byte*)node + 45);
     }
-    internal static unsafe void FreeNode(std.NodeAllocator* c, std.mz._Node* _Ptr, uint _Count)
+    internal static unsafe void FreeNode(std.NodeAllocator* c, std._Tree_nod._Node* _Ptr, uint _Count)
     {
         delete((void*)_Ptr);
     }
-    internal static unsafe std.mz._Node* csy(uint _Count, void* hint)
+    internal static unsafe std._Tree_nod._Node* AllocateNodeMemory(uint _Count, void* hint)
     {
-        return (std.mz._Node*)Marshal.AllocHGlobal(checked((int)(_Count * NODE_SIZE)));
+        return (std._Tree_nod._Node*)Marshal.AllocHGlobal(checked((int)(_Count * NODE_SIZE)));
     }
-    internal static unsafe void cnb(std.NodeHead* _Ptr)
+    internal static unsafe void DestroyNodeValue(std.NodeHead* _Ptr)
     {
         // The key string is the first part of the value.
-        dgo((std.StorageBlock*)_Ptr);
+        StorageDestructor((std.StorageBlock*)_Ptr);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ConstIteratorEquals(std.TreeMap.const_iterator* c, std.TreeMap.const_iterator* _Right)
     {
-        if (!bao((std._Iterator_base_aux*)c) || !ban((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
+        if (!HasIteratorContainer((std._Iterator_base_aux*)c) || !SameIteratorContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -57,25 +57,25 @@ internal partial class Module1
     }
 
     // Checked-iterator links: the iterator's first word holds its container
-    internal static unsafe void bak(std._Iterator_base_aux* c)
+    internal static unsafe void ResetIteratorContainer(std._Iterator_base_aux* c)
     {
         *(int*)c = 0;
     }
-    internal static unsafe void bal(std._Iterator_base_aux* c, std._Container_base_aux* container)
+    internal static unsafe void SetIteratorContainer(std._Iterator_base_aux* c, std._Container_base_aux* container)
     {
         *(int*)c = (int)container;
     }
-    internal static unsafe std._Container_base_aux* bam(std._Iterator_base_aux* c)
+    internal static unsafe std._Container_base_aux* IteratorContainer(std._Iterator_base_aux* c)
     {
         return (std._Container_base_aux*)(*(int*)c);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ban(std._Iterator_base_aux* c, std._Iterator_base_aux* other)
+    internal static unsafe bool SameIteratorContainer(std._Iterator_base_aux* c, std._Iterator_base_aux* other)
     {
         return *(int*)c == *(int*)other;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool bao(std._Iterator_base_aux* c)
+    internal static unsafe bool HasIteratorContainer(std._Iterator_base_aux* c)
     {
         return *(int*)c != 0;
     }
@@ -104,15 +104,15 @@ internal partial class Module1
         Buffer.MemoryCopy(_First, _Dest, length, length);
         return (byte*)_Dest + length;
     }
-    internal static unsafe AnimCurve* ckm(AnimCurve* _First, AnimCurve* _Last, AnimCurve* _Dest, std.BufferBlock* _Al)
+    internal static unsafe AnimCurve* UninitializedCopyAnimCurves(AnimCurve* _First, AnimCurve* _Last, AnimCurve* _Dest, std.BufferBlock* _Al)
     {
         return (AnimCurve*)CopyBytes(_First, _Last, _Dest);
     }
-    internal static unsafe AnimUI.Sequence* cth(AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Dest, std.LinkBlock* _Al)
+    internal static unsafe AnimUI.Sequence* UninitializedCopySequences(AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Dest, std.LinkBlock* _Al)
     {
         return (AnimUI.Sequence*)CopyBytes(_First, _Last, _Dest);
     }
-    internal static unsafe AnimUI.Sequence* cti(AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Dest, std.LinkBlock* _Al)
+    internal static unsafe AnimUI.Sequence* UninitializedMoveSequences(AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Dest, std.LinkBlock* _Al)
     {
         return (AnimUI.Sequence*)CopyBytes(_First, _Last, _Dest);
     }
@@ -120,16 +120,16 @@ internal partial class Module1
     {
         CopyBytes(_Right, (byte*)_Right + 80, _Left);
     }
-    internal static unsafe std.StorageBlock* ctq(std.StorageBlock* _First, std.StorageBlock* _Last, std.StorageBlock* _Dest, std.CopyHelper* _Al)
+    internal static unsafe std.StorageBlock* UninitializedCopyStorage(std.StorageBlock* _First, std.StorageBlock* _Last, std.StorageBlock* _Dest, std.CopyHelper* _Al)
     {
         for (; _First != _Last; _First = (std.StorageBlock*)((byte*)_First + STRING_SIZE))
         {
-            cue(_Dest, _First);
+            CopyConstructStorage(_Dest, _First);
             _Dest = (std.StorageBlock*)((byte*)_Dest + STRING_SIZE);
         }
         return _Dest;
     }
-    internal static unsafe uint brn(std.AnimCurveList* c)
+    internal static unsafe uint AnimCurveCount(std.AnimCurveList* c)
     {
         return (uint)((*(byte**)((byte*)c + 16) - *(byte**)((byte*)c + 12)) / 108);
     }
@@ -155,7 +155,7 @@ internal partial class Module1
         byte* copy = (byte*)Marshal.AllocHGlobal((int)length + 1);
         Buffer.MemoryCopy(text, copy, length, length);
         copy[length] = 0;
-        dgo(s);
+        StorageDestructor(s);
         if (length < STRING_BUFFER)
         {
             Buffer.MemoryCopy(copy, (byte*)s + 4, STRING_BUFFER, length + 1);
@@ -168,16 +168,16 @@ internal partial class Module1
         }
         *StringLength(s) = length;
     }
-    internal static unsafe sbyte* dgp(std.StorageBlock* s)
+    internal static unsafe sbyte* StorageText(std.StorageBlock* s)
     {
         return *StringCapacity(s) < STRING_BUFFER ? (sbyte*)((byte*)s + 4) : *(sbyte**)((byte*)s + 4);
     }
-    internal static unsafe void cue(std.StorageBlock* s, std.StorageBlock* _Right)
+    internal static unsafe void CopyConstructStorage(std.StorageBlock* s, std.StorageBlock* _Right)
     {
         MakeEmpty(s);
-        dhm(s, _Right);
+        AssignStorage(s, _Right);
     }
-    internal static unsafe void dgo(std.StorageBlock* s)
+    internal static unsafe void StorageDestructor(std.StorageBlock* s)
     {
         if (*StringCapacity(s) >= STRING_BUFFER)
         {
@@ -185,7 +185,7 @@ internal partial class Module1
         }
         MakeEmpty(s);
     }
-    internal static unsafe void dhm(std.StorageBlock* s, sbyte* _Ptr)
+    internal static unsafe void AssignStorage(std.StorageBlock* s, sbyte* _Ptr)
     {
         uint length = 0;
         while (_Ptr[length] != 0)
@@ -194,14 +194,14 @@ internal partial class Module1
         }
         Assign(s, _Ptr, length);
     }
-    internal static unsafe void dhm(std.StorageBlock* s, std.StorageBlock* _Right)
+    internal static unsafe void AssignStorage(std.StorageBlock* s, std.StorageBlock* _Right)
     {
         if (s != _Right)
         {
-            Assign(s, dgp(_Right), *StringLength(_Right));
+            Assign(s, StorageText(_Right), *StringLength(_Right));
         }
     }
-    internal static unsafe void dks(std.StorageBlock* s, std.StorageBlock* _Right)
+    internal static unsafe void SwapStorageContents(std.StorageBlock* s, std.StorageBlock* _Right)
     {
         byte* temp = stackalloc byte[STRING_SIZE];
         Buffer.MemoryCopy(s, temp, STRING_SIZE, STRING_SIZE);

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace std
 {
-	namespace mz
+	namespace _Tree_nod
 	{
 		/// <summary>
 		/// A map node: left, parent and right links, the value (NodeHead), colour and nil flag.

@@ -50,7 +50,7 @@ internal partial class Module1
         return new String(NodeValue(node)) == new String(value);
     }
     // FirstChild(value)
-    internal static unsafe TiXmlNode* dnt(TiXmlNode* c, sbyte* _value)
+    internal static unsafe TiXmlNode* FindFirstChild(TiXmlNode* c, sbyte* _value)
     {
         TiXmlNode* node = FirstChild(c);
         while (node != null && !ValueIs(node, _value))
@@ -60,7 +60,7 @@ internal partial class Module1
         return node;
     }
     // NextSibling(value)
-    internal static unsafe TiXmlNode* dnv(TiXmlNode* c, sbyte* _next)
+    internal static unsafe TiXmlNode* FindNextSibling(TiXmlNode* c, sbyte* _next)
     {
         TiXmlNode* node = NextSibling(c);
         while (node != null && !ValueIs(node, _next))
@@ -70,7 +70,7 @@ internal partial class Module1
         return node;
     }
     // NextSiblingElement()
-    internal static unsafe TiXmlElement* dnw(TiXmlNode* c)
+    internal static unsafe TiXmlElement* FindNextSiblingElement(TiXmlNode* c)
     {
         TiXmlNode* node = NextSibling(c);
         while (node != null && NodeType(node) != TINYXML_ELEMENT)
@@ -80,29 +80,29 @@ internal partial class Module1
         return (TiXmlElement*)node;
     }
     // NextSiblingElement(value)
-    internal static unsafe TiXmlElement* dnx(TiXmlNode* c, sbyte* _next)
+    internal static unsafe TiXmlElement* FindNextSiblingElement(TiXmlNode* c, sbyte* _next)
     {
-        TiXmlNode* node = dnv(c, _next);
+        TiXmlNode* node = FindNextSibling(c, _next);
         while (node != null && NodeType(node) != TINYXML_ELEMENT)
         {
-            node = dnv(node, _next);
+            node = FindNextSibling(node, _next);
         }
         return (TiXmlElement*)node;
     }
     // FirstChildElement()
-    internal static unsafe TiXmlElement* dny(TiXmlNode* c)
+    internal static unsafe TiXmlElement* FindFirstChildElement(TiXmlNode* c)
     {
         TiXmlNode* node = FirstChild(c);
-        return (node == null || NodeType(node) == TINYXML_ELEMENT) ? (TiXmlElement*)node : dnw(node);
+        return (node == null || NodeType(node) == TINYXML_ELEMENT) ? (TiXmlElement*)node : FindNextSiblingElement(node);
     }
     // FirstChildElement(value)
-    internal static unsafe TiXmlElement* dnz(TiXmlNode* c, sbyte* _value)
+    internal static unsafe TiXmlElement* FindFirstChildElement(TiXmlNode* c, sbyte* _value)
     {
-        TiXmlNode* node = dnt(c, _value);
-        return (node == null || NodeType(node) == TINYXML_ELEMENT) ? (TiXmlElement*)node : dnx(node, _value);
+        TiXmlNode* node = FindFirstChild(c, _value);
+        return (node == null || NodeType(node) == TINYXML_ELEMENT) ? (TiXmlElement*)node : FindNextSiblingElement(node, _value);
     }
     // GetDocument: the first ancestor, or the node itself, that is a document
-    internal static unsafe TiXmlDocument* doa(TiXmlNode* c)
+    internal static unsafe TiXmlDocument* FindDocument(TiXmlNode* c)
     {
         for (TiXmlNode* node = c; node != null; node = *(TiXmlNode**)((byte*)node + 16))
         {
@@ -114,9 +114,9 @@ internal partial class Module1
         return null;
     }
     // TiXmlAttributeSet::Find(name)
-    internal static unsafe TiXmlAttribute* doj(TiXmlAttributeSet* c, std.StorageBlock* _name)
+    internal static unsafe TiXmlAttribute* FindAttributeByName(TiXmlAttributeSet* c, std.StorageBlock* _name)
     {
-        String name = new String(dgp(_name));
+        String name = new String(StorageText(_name));
         for (TiXmlAttribute* node = FirstAttribute(c); node != null && node != (TiXmlAttribute*)c; node = *(TiXmlAttribute**)((byte*)node + 80))
         {
             if (new String(AttributeName(node)) == name)
@@ -127,7 +127,7 @@ internal partial class Module1
         return null;
     }
     // TiXmlAttribute::Print: name="value" (single quotes when the value holds a double quote)
-    internal static unsafe void cwg(TiXmlAttribute* c, _iobuf* cfile, int depth, std.StorageBlock* str)
+    internal static unsafe void PrintAttributeText(TiXmlAttribute* c, _iobuf* cfile, int depth, std.StorageBlock* str)
     {
         String value = new String(AttributeValue(c));
         String quote = value.Contains("\"") ? "'" : "\"";
@@ -139,8 +139,8 @@ internal partial class Module1
         }
         if (str != null)
         {
-            IntPtr whole = Marshal.StringToHGlobalAnsi(new String(dgp(str)) + text);
-            dhm(str, (sbyte*)whole);
+            IntPtr whole = Marshal.StringToHGlobalAnsi(new String(StorageText(str)) + text);
+            AssignStorage(str, (sbyte*)whole);
             Marshal.FreeHGlobal(whole);
         }
     }
