@@ -9,8 +9,7 @@ internal partial class Module1
     {
         // The root is kept in the parent slot of the head node stored at offset 24 of the map.
         // Writing through this slot replaces the root.
-        std._Tree_nod._Node** result = ParentSlot(*(std._Tree_nod._Node**)((byte*)c + 24));
-        return result;
+        return ParentSlot(*(std._Tree_nod._Node**)((byte*)c + 24));
     }
     /// <summary>
     /// Right rotation at _Wherenode. Its left child rises into its place, and _Wherenode becomes
@@ -54,8 +53,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ConstIteratorNotEquals(std.TreeMap.const_iterator* c, std.TreeMap.const_iterator* _Right)
     {
-        bool result = !ConstIteratorEquals(c, _Right);
-        return result;
+        return !ConstIteratorEquals(c, _Right);
     }
     internal static unsafe void MoveToPrevious(std.TreeMap.const_iterator* c)
     {
@@ -139,8 +137,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool SequenceIteratorNotEquals(std.SequenceIterator* c, std.SequenceIterator* _Right)
     {
-        bool result = !SequenceIteratorEquals(c, _Right);
-        return result;
+        return !SequenceIteratorEquals(c, _Right);
     }
     internal static unsafe std.SequenceIteratorWrapper* AddToSequenceIterator(std.SequenceIteratorWrapper* c, int _Off)
     {
@@ -161,8 +158,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool EntryIteratorNotEquals(std.EntryIterator* c, std.EntryIterator* _Right)
     {
-        bool result = !EntryIteratorEquals(c, _Right);
-        return result;
+        return !EntryIteratorEquals(c, _Right);
     }
     /// <summary>
     /// Frees every node below _Rootnode. A nil _Rootnode frees nothing. The map's head and root
@@ -221,8 +217,7 @@ internal partial class Module1
     }
     internal static unsafe std._Tree_nod._Node* AllocateNodes(std.NodeAllocator* c, uint _Count)
     {
-        std._Tree_nod._Node* result = AllocateNodeMemory(_Count, null);
-        return result;
+        return AllocateNodeMemory(_Count, null);
     }
     internal static unsafe void DestroyNode(std.NodeAllocator* c, std._Tree_nod._Node* _Ptr)
     {
@@ -258,8 +253,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        bool result = *(int*)((byte*)c + 4) == *(int*)((byte*)_Right + 4);
-        return result;
+        return *(int*)((byte*)c + 4) == *(int*)((byte*)_Right + 4);
     }
     internal static unsafe std.EntryIterator* ConstructEntryIterator(std.EntryIterator* c, std.StorageBlock* _Ptr, std._Container_base_aux* _Pvector)
     {
@@ -297,8 +291,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        bool result = *(int*)((byte*)c + 4) == *(int*)((byte*)_Right + 4);
-        return result;
+        return *(int*)((byte*)c + 4) == *(int*)((byte*)_Right + 4);
     }
     internal static unsafe std.EntryIteratorBase* ConstructEntryIteratorBase(std.EntryIteratorBase* c)
     {
@@ -356,15 +349,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool RefEquals(Niflib.RefHandle* c, Niflib.NiObject* @object)
     {
-        bool result = *(int*)c == (int)@object;
-        return result;
+        return *(int*)c == (int)@object;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool RefNotEquals(Niflib.RefHandle* c, Niflib.NiObject* @object)
     {
-        bool result = *(int*)c != (int)@object;
-        return result;
+        return *(int*)c != (int)@object;
     }
     /// <summary>
     /// Returns the raw pointer without adding a reference, so the handle must outlive every use of
@@ -384,13 +375,11 @@ internal partial class Module1
     }
     internal static unsafe AnimCurve* CopyAnimCurveRange(std.AnimCurveList* c, AnimCurve* _First, AnimCurve* _Last, AnimCurve* _Ptr)
     {
-        AnimCurve* result = UninitializedCopyAnimCurves(_First, _Last, _Ptr, (std.BufferBlock*)((byte*)c + 8));
-        return result;
+        return UninitializedCopyAnimCurves(_First, _Last, _Ptr, (std.BufferBlock*)((byte*)c + 8));
     }
     internal static unsafe AnimUI.Sequence* CopySequenceRange(std.NodeElement* c, AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Ptr)
     {
-        AnimUI.Sequence* result = UninitializedCopySequences(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
-        return result;
+        return UninitializedCopySequences(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
     }
     internal static unsafe std.ContainerAllocator* ConstructAllocatorFromLabelBlock(std.ContainerAllocator* c, std.LabelBlock* d)
     {
@@ -398,13 +387,11 @@ internal partial class Module1
     }
     internal static unsafe AnimUI.Sequence* MoveSequenceRange(std.NodeElement* c, AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Ptr)
     {
-        AnimUI.Sequence* result = UninitializedMoveSequences(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
-        return result;
+        return UninitializedMoveSequences(_First, _Last, _Ptr, (std.LinkBlock*)((byte*)c + 8));
     }
     internal static unsafe std.StorageBlock* CopyStorageRange(std.EntryVectorAllocator* c, std.StorageBlock* _First, std.StorageBlock* _Last, std.StorageBlock* _Ptr)
     {
-        std.StorageBlock* result = UninitializedCopyStorage(_First, _Last, _Ptr, (std.CopyHelper*)((byte*)c + 8));
-        return result;
+        return UninitializedCopyStorage(_First, _Last, _Ptr, (std.CopyHelper*)((byte*)c + 8));
     }
     internal static unsafe std.ContainerAllocator* ConstructAllocatorFromCopyHelper(std.ContainerAllocator* c, std.CopyHelper* d)
     {
@@ -427,7 +414,7 @@ internal partial class Module1
     }
     internal static unsafe void ConstructNodePointerAt(std._Tree_nod._Node** _Ptr, std._Tree_nod._Node** _Val)
     {
-        std._Tree_nod._Node** ptr = (std._Tree_nod._Node**)(@new(4u, (void*)_Ptr));
+        std._Tree_nod._Node** ptr = (std._Tree_nod._Node**)@new(4u, _Ptr);
         if (ptr != null)
         {
             *ptr = *_Val;
@@ -446,9 +433,9 @@ internal partial class Module1
         NodeDestructor(c);
         if ((d & 1u) != 0u)
         {
-            delete((void*)c);
+            delete(c);
         }
-        return (void*)c;
+        return c;
     }
     internal static unsafe void NodeDestructor(std._Tree_nod._Node* c)
     {
@@ -456,8 +443,7 @@ internal partial class Module1
     }
     internal static unsafe AnimUI.Sequence* UncheckedSequenceBase(AnimUI.Sequence** _It)
     {
-        AnimUI.Sequence* result = UncheckedSequenceBase(_It, default(std._Unchanged_checked_iterator_base_type_tag));
-        return result;
+        return UncheckedSequenceBase(_It, default(std._Unchanged_checked_iterator_base_type_tag));
     }
     internal static unsafe std.random_access_iterator_tag* SequenceIteratorCategory(std.random_access_iterator_tag* c, AnimUI.Sequence** d, AnimUI.Sequence** e)
     {
@@ -479,8 +465,7 @@ internal partial class Module1
     }
     internal static unsafe std.StorageBlock* UncheckedStorageBase(std.StorageBlock** _It)
     {
-        std.StorageBlock* result = UncheckedStorageBase(_It, default(std._Unchanged_checked_iterator_base_type_tag));
-        return result;
+        return UncheckedStorageBase(_It, default(std._Unchanged_checked_iterator_base_type_tag));
     }
     internal static unsafe std.random_access_iterator_tag* StorageIteratorCategory(std.random_access_iterator_tag* c, std.StorageBlock** d, std.StorageBlock** e)
     {
@@ -541,8 +526,7 @@ internal partial class Module1
     }
     internal static unsafe AnimUI.Sequence* UninitializedMoveSequenceRange(AnimUI.Sequence* _First, AnimUI.Sequence* _Last, AnimUI.Sequence* _Dest, std.LinkBlock* _Al, std._Undefined_move_tag moveCategory, std._Range_checked_iterator_tag rangeCheck)
     {
-        AnimUI.Sequence* result = UninitializedCopySequences(_First, _Last, _Dest, _Al);
-        return result;
+        return UninitializedCopySequences(_First, _Last, _Dest, _Al);
     }
     internal static unsafe std.StorageBlock* UncheckedStorageBase(std.StorageBlock** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
     {
@@ -581,9 +565,9 @@ internal partial class Module1
         StorageDestructor(c);
         if ((d & 1u) != 0u)
         {
-            delete((void*)c);
+            delete(c);
         }
-        return (void*)c;
+        return c;
     }
     /// <summary>
     /// Copies from the back, so a destination that overlaps the source further to the right is read
@@ -606,11 +590,11 @@ internal partial class Module1
     }
     internal static float fabsf(float _X)
     {
-        return (float)Math.Abs(_X);
+        return Math.Abs(_X);
     }
     internal static float abs(float _X)
     {
-        return Module1.fabsf(_X);
+        return fabsf(_X);
     }
     internal unsafe static AnimCurve* AnimCurveAt(std.AnimCurveList* c, uint _Pos)
     {
@@ -638,31 +622,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HashLessThan(TES_BSA.BSAHash3* c, TES_BSA.BSAHash3* rhs)
     {
-        bool result;
-        if (*(uint*)c < (uint)(*(int*)rhs) || (*(int*)c == *(int*)rhs && *(uint*)((int)c + 4) < (uint)(*(int*)((int)rhs + 4))))
-        {
-            result = true;
-        }
-        else
-        {
-            result = false;
-        }
-        return result;
+        return *(uint*)c < *(uint*)rhs || (*(int*)c == *(int*)rhs && *(uint*)((int)c + 4) < *(uint*)((int)rhs + 4));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HashEquals(TES_BSA.BSAHash3* c, TES_BSA.BSAHash3* rhs)
     {
-        bool result;
-        if (*(int*)c == *(int*)rhs && *(int*)((int)c + 4) == *(int*)((int)rhs + 4))
-        {
-            result = true;
-        }
-        else
-        {
-            result = false;
-        }
-        return result;
+        return *(int*)c == *(int*)rhs && *(int*)((int)c + 4) == *(int*)((int)rhs + 4);
     }
     /// <summary>
     /// Adds the 32-bit value at offset 0 to the low 32 bits of the 64-bit value at offset 8. For
@@ -938,8 +904,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsCData(TiXmlText* c)
     {
-        bool result = *(sbyte*)((int)c + 68) != 0;
-        return result;
+        return *(sbyte*)((int)c + 68) != 0;
     }
     internal static unsafe TiXmlText* ToText(TiXmlText* c)
     {

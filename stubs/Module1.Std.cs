@@ -29,7 +29,7 @@ internal partial class Module1
     }
     internal static unsafe void FreeNode(std.NodeAllocator* c, std._Tree_nod._Node* _Ptr, uint _Count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
     internal static unsafe std._Tree_nod._Node* AllocateNodeMemory(uint _Count, void* hint)
     {

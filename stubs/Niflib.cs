@@ -29,7 +29,7 @@ internal partial class Module1
     {
         if (--*(int*)((byte*)c + 4) == 0)
         {
-            delete((void*)c);
+            delete(c);
         }
     }
 }
