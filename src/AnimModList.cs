@@ -71,7 +71,7 @@ namespace AnimUI
 
 				List<Mod> Result = new List<Mod>();
 				foreach (Mod M in m_ModsSorted)
-					if (get_IsEnabled(M))
+					if (IsEnabled(M))
 						Result.Add(M);
 
 				return Result.ToArray();
@@ -115,7 +115,7 @@ namespace AnimUI
 		#endregion
 
 		// Special Variable handling for the Xml file
-		public static Boolean get_IsEnabled(Mod Index)
+		public static Boolean IsEnabled(Mod Index)
 		{
 			Threading.ThreadLocker.AutoLock AutoLock = new Threading.ThreadLocker.AutoLock(m_Lock);
 			try
@@ -136,7 +136,7 @@ namespace AnimUI
 			finally { AutoLock.Dispose(); }	
 		}
 
-		public static void set_IsEnabled(Mod Index, Boolean Value)
+		public static void SetIsEnabled(Mod Index, Boolean Value)
 		{
 			Threading.ThreadLocker.AutoLock AutoLock = new Threading.ThreadLocker.AutoLock(m_Lock);
 			try

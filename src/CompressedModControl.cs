@@ -45,7 +45,7 @@ namespace AnimUI
 				if (ModItem.IsBaseAnims)
 					this.m_Enabled.Visible = false;
 
-				this.m_Enabled.Checked = AnimModList.get_IsEnabled (ModItem);
+				this.m_Enabled.Checked = AnimModList.IsEnabled (ModItem);
 				// Setting Checked raises CheckedChanged only when the value changes from false, so
 				// the handler is called directly to grey the text of a disabled mod.
 				OnEnabledChanged (null, null);
@@ -108,7 +108,7 @@ namespace AnimUI
 
 		private void OnEnabledChanged(object sender, EventArgs e)
 		{
-			AnimModList.set_IsEnabled (m_Item, this.m_Enabled.Checked);
+			AnimModList.SetIsEnabled (m_Item, this.m_Enabled.Checked);
 			if (this.m_Enabled.Checked)
 				this.ForeColor = Color.Black;
 			else

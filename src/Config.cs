@@ -66,11 +66,11 @@ namespace AnimUI
 			get				{ return (UInt32)Get("MorrowindDirectoryCount", 0); }
 			set				{ Set("MorrowindDirectoryCount", value); }
 		}
-		public static String get_MorrowindDirectory(UInt32 Index)
+		public static String GetMorrowindDirectory(UInt32 Index)
 		{
 			return Get("MorrowindDirectory" + Index, "");
 		}
-		public static void set_MorrowindDirectory(UInt32 Index, String Value)
+		public static void SetMorrowindDirectory(UInt32 Index, String Value)
 		{
 			Set("MorrowindDirectory" + Index, Value);
 		}

@@ -769,19 +769,19 @@ namespace AnimUI
 			for(i = 0; i < Config.MorrowindDirectoryCount; ++i)
 			{
 				//Ignore any directories that are null or empty.
-				if(string.IsNullOrEmpty(Config.get_MorrowindDirectory(i)))
+				if(string.IsNullOrEmpty(Config.GetMorrowindDirectory(i)))
 					continue;
 
 				//Replace all / with \.
-				Config.set_MorrowindDirectory(i, Config.get_MorrowindDirectory(i).Replace('/', '\\'));
+				Config.SetMorrowindDirectory(i, Config.GetMorrowindDirectory(i).Replace('/', '\\'));
 
 				//Some mod managers do not append a trailing \ on the directory path, do it ourselves.
-				if(!Config.get_MorrowindDirectory(i).EndsWith("\\"))
-					Config.set_MorrowindDirectory(i, Config.get_MorrowindDirectory(i) + "\\");
+				if(!Config.GetMorrowindDirectory(i).EndsWith("\\"))
+					Config.SetMorrowindDirectory(i, Config.GetMorrowindDirectory(i) + "\\");
 
 				//Only load rooted paths - we reserve relative links for future mods.
-				if(System.IO.Path.IsPathRooted(Config.get_MorrowindDirectory(i)))
-					m_Directory.Items.Add(Config.get_MorrowindDirectory(i));
+				if(System.IO.Path.IsPathRooted(Config.GetMorrowindDirectory(i)))
+					m_Directory.Items.Add(Config.GetMorrowindDirectory(i));
 			}
 
 			//If the current morrowind directory is not in the list, and isn't empty; append it to
@@ -870,7 +870,7 @@ namespace AnimUI
 						// goes into slot 3 and the count becomes 4. The recursive call then finds
 						// a non-empty list, selects the path and loads mods.
 						i = Config.MorrowindDirectoryCount++;
-						Config.set_MorrowindDirectory(i, Path);
+						Config.SetMorrowindDirectory(i, Path);
 						PopulateDirectories();
 					}
 				}
@@ -998,7 +998,7 @@ namespace AnimUI
 			{
 				m_Directory.Items.Add(NewDir);
 				i = Config.MorrowindDirectoryCount++;
-				Config.set_MorrowindDirectory(i, NewDir);
+				Config.SetMorrowindDirectory(i, NewDir);
 			}
 			//Select the new directory.
 			m_Directory.SelectedIndex = m_Directory.Items.IndexOf(Config.CurrentMorrowindDirectory);
@@ -1088,10 +1088,10 @@ namespace AnimUI
 				//Push new records down
 				if(found)
 				{
-					Config.set_MorrowindDirectory(i - 1, Config.get_MorrowindDirectory(i));
+					Config.SetMorrowindDirectory(i - 1, Config.GetMorrowindDirectory(i));
 					continue;
 				}
-				if(Config.CurrentMorrowindDirectory == Config.get_MorrowindDirectory(i))
+				if(Config.CurrentMorrowindDirectory == Config.GetMorrowindDirectory(i))
 				{
 					found = true;
 				}

@@ -67,8 +67,8 @@ namespace AnimUI
                 // Writing Checked raises CheckedChanged only when the value actually changes, so
                 // the explicit call below is still needed to apply the grey or black text colour
                 // when the stored state equals the unchecked default.
-                this.m_Enabled.Checked = AnimModList.get_IsEnabled(ModItem);
-                // This also writes the current state back through set_IsEnabled, so building a row
+                this.m_Enabled.Checked = AnimModList.IsEnabled(ModItem);
+                // This also writes the current state back through SetIsEnabled, so building a row
                 // re-saves its mod's enabled flag.
                 OnEnabledChanged(null, null);
                 constructed = true;
@@ -234,7 +234,7 @@ namespace AnimUI
         }
         private void OnEnabledChanged(object sender, EventArgs e)
         {
-            AnimModList.set_IsEnabled(this.m_Item, this.m_Enabled.Checked);
+            AnimModList.SetIsEnabled(this.m_Item, this.m_Enabled.Checked);
             if (this.m_Enabled.Checked)
             {
                 this.ForeColor = Color.Black;

@@ -108,7 +108,7 @@ namespace AnimUI
 
 			// Setting Checked fires CheckedChanged only when it differs from the designer default,
 			// so the handler is called directly to always apply colours and write the state back.
-			m_Enabled.Checked = AnimModList.get_IsEnabled(ModItem);
+			m_Enabled.Checked = AnimModList.IsEnabled(ModItem);
 			OnEnabledChanged(null, null);
 		}
 		catch
@@ -224,7 +224,7 @@ namespace AnimUI
 
 		private void OnEnabledChanged(object sender, System.EventArgs e)
 		{
-			AnimModList.set_IsEnabled(m_Item, m_Enabled.Checked);
+			AnimModList.SetIsEnabled(m_Item, m_Enabled.Checked);
 
 			if (m_Enabled.Checked)
 			{

@@ -199,7 +199,7 @@ namespace AnimUI
 						Output.Warning("There are no base animations in " + Anims + "; Rerun Setup makes them.");
 					return;
 				}
-				AnimModList.set_IsEnabled(Base, true);
+				AnimModList.SetIsEnabled(Base, true);
 				AnimModList.Move(Base, 0);
 			}
 

@@ -47,9 +47,9 @@ namespace AnimUI.Tests
 				G.Start();
 
 				Assert.Equal(new[] { "base_anim", "Upper", "Lower", "New" }, G.ModNames());
-				Assert.True(AnimModList.get_IsEnabled(G.Find("Upper")));
-				Assert.False(AnimModList.get_IsEnabled(G.Find("Lower")));
-				Assert.False(AnimModList.get_IsEnabled(G.Find("New")));
+				Assert.True(AnimModList.IsEnabled(G.Find("Upper")));
+				Assert.False(AnimModList.IsEnabled(G.Find("Lower")));
+				Assert.False(AnimModList.IsEnabled(G.Find("New")));
 				Assert.Contains(G.Warnings, W => W.Contains("Gone"));
 				Assert.Equal(4, G.Find("Upper").Icon.Width);
 
@@ -79,8 +79,8 @@ namespace AnimUI.Tests
 				G.RunJobs();
 
 				Assert.Equal(new[] { "base_anim", "B", "A" }, G.ModNames());
-				Assert.True(AnimModList.get_IsEnabled(G.Find("B")));
-				Assert.False(AnimModList.get_IsEnabled(G.Find("A")));
+				Assert.True(AnimModList.IsEnabled(G.Find("B")));
+				Assert.False(AnimModList.IsEnabled(G.Find("A")));
 				Assert.Contains("<Mod Path=\"B\\\" Enabled=\"True\" />", File.ReadAllText(G.Anims + "AnimModList.xml"));
 			}
 		}
@@ -162,7 +162,7 @@ namespace AnimUI.Tests
 				G.Manager.AddMod(Empty);
 
 				Assert.Equal(new[] { "base_anim", "Outside" }, G.ModNames());
-				Assert.False(AnimModList.get_IsEnabled(G.Find("Outside")));
+				Assert.False(AnimModList.IsEnabled(G.Find("Outside")));
 				Assert.False(AnimModList.Contains(Empty));
 				Assert.Contains(G.Errors, E => E.Contains("Empty"));
 				Assert.Equal(2, Cards(G).Count);
@@ -252,7 +252,7 @@ namespace AnimUI.Tests
 		{
 			using (Game G = StartWithTwoMods())
 			{
-				AnimModList.set_IsEnabled(G.Find("Upper"), false);
+				AnimModList.SetIsEnabled(G.Find("Upper"), false);
 				File.Delete(G.Meshes + "base_anim.nif");
 				File.WriteAllText(G.Meshes + "unrelated.nif", "not from a mod");
 				G.Manager.FixAnimErrors();
