@@ -20,7 +20,7 @@ namespace AnimUI
 			{
 				InitializeComponent();
 				if (Item.Icon != null)
-					this.m_IconPanel.Image = (Image)Item.Icon;
+					this.m_IconPanel.Image = Item.Icon;
 
 				if (!String.IsNullOrEmpty(Item.Version))
 				{
@@ -71,13 +71,10 @@ namespace AnimUI
 		}
 		private void OnMouseUp(object sender, MouseEventArgs e)
 		{
-			MouseEventArgs newArgs = null;
-
 			// Cursor screen coordinates replace e.X/e.Y, which are relative to whichever child
 			// raised the event, so listeners get one coordinate space.
 			Point p = Cursor.Position;
-			Point loc = Cursor.Position;
-			newArgs = new MouseEventArgs (e.Button, e.Clicks, loc.X, p.Y, e.Delta);
+			MouseEventArgs newArgs = new MouseEventArgs (e.Button, e.Clicks, p.X, p.Y, e.Delta);
 
 			this.RaiseMouseUp (this, newArgs);
 		}
@@ -90,11 +87,8 @@ namespace AnimUI
 		}
 		private void OnMouseDown(object sender, MouseEventArgs e)
 		{
-			MouseEventArgs newArgs = null;
-
 			Point p = Cursor.Position;
-			Point loc = Cursor.Position;
-			newArgs = new MouseEventArgs (e.Button, e.Clicks, loc.X, p.Y, e.Delta);
+			MouseEventArgs newArgs = new MouseEventArgs (e.Button, e.Clicks, p.X, p.Y, e.Delta);
 
 			this.RaiseMouseDown (this, newArgs);
 		}
@@ -123,11 +117,8 @@ namespace AnimUI
 
 		private void OnMouseMove(object sender, MouseEventArgs e)
 		{
-			MouseEventArgs newArgs = null;
-
 			Point p = Cursor.Position;
-			Point loc = Cursor.Position;
-			newArgs = new MouseEventArgs (e.Button, e.Clicks, loc.X, p.Y, e.Delta);
+			MouseEventArgs newArgs = new MouseEventArgs (e.Button, e.Clicks, p.X, p.Y, e.Delta);
 
 			this.RaiseMouseMove (this, newArgs);
 		}

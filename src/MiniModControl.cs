@@ -211,12 +211,11 @@ namespace AnimUI
         }
         private void OnMouseUp(object sender, MouseEventArgs e)
         {
-            MouseEventArgs newE = null;
             Point cp = Cursor.Position;
             // Coordinates are replaced with the screen cursor position, so every child reports the
             // same coordinate space as if the whole row raised the event; e.g. a click at (4,4)
             // inside the icon becomes the cursor's screen point.
-            newE = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, cp.Y, e.Delta);
+            MouseEventArgs newE = new MouseEventArgs(e.Button, e.Clicks, cp.X, cp.Y, e.Delta);
             if (this.MouseUp != null)
             {
                 this.MouseUp(this, newE);
@@ -224,9 +223,8 @@ namespace AnimUI
         }
         private void OnMouseDown(object sender, MouseEventArgs e)
         {
-            MouseEventArgs newE = null;
             Point cp = Cursor.Position;
-            newE = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, cp.Y, e.Delta);
+            MouseEventArgs newE = new MouseEventArgs(e.Button, e.Clicks, cp.X, cp.Y, e.Delta);
             if (this.MouseDown != null)
             {
                 this.MouseDown(this, newE);
@@ -255,9 +253,8 @@ namespace AnimUI
         }
         private void OnMouseMove(object sender, MouseEventArgs e)
         {
-            MouseEventArgs newE = null;
             Point cp = Cursor.Position;
-            newE = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, cp.Y, e.Delta);
+            MouseEventArgs newE = new MouseEventArgs(e.Button, e.Clicks, cp.X, cp.Y, e.Delta);
             if (this.MouseMove != null)
             {
                 this.MouseMove(this, newE);

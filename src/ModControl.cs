@@ -66,7 +66,7 @@ namespace AnimUI
 
 			if (Item.Icon != null)
 			{
-				m_IconPanel.Image = (Image)Item.Icon;
+				m_IconPanel.Image = Item.Icon;
 			}
 
 			// Example: version "1.2" with a date gives "1.2 (2014-03-05)". DateTime.MinValue means
@@ -176,7 +176,7 @@ namespace AnimUI
 #endregion
 #region Methods
 
-		protected virtual void raise_MouseUp(object sender, MouseEventArgs e)
+		protected virtual void RaiseMouseUp(object sender, MouseEventArgs e)
 		{
 			MouseEventHandler handler = MouseUp;
 			if (handler != null)
@@ -185,7 +185,7 @@ namespace AnimUI
 			}
 		}
 
-		protected virtual void raise_MouseDown(object sender, MouseEventArgs e)
+		protected virtual void RaiseMouseDown(object sender, MouseEventArgs e)
 		{
 			MouseEventHandler handler = MouseDown;
 			if (handler != null)
@@ -194,7 +194,7 @@ namespace AnimUI
 			}
 		}
 
-		protected virtual void raise_MouseMove(object sender, MouseEventArgs e)
+		protected virtual void RaiseMouseMove(object sender, MouseEventArgs e)
 		{
 			MouseEventHandler handler = MouseMove;
 			if (handler != null)
@@ -208,18 +208,16 @@ namespace AnimUI
 
 		private void OnMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			MouseEventArgs p = null;
 			// Position is the cursor in screen coordinates, not the child-relative e.X/e.Y, so
 			// events from different children compare directly.
-			p = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, Cursor.Position.Y, e.Delta);
-			raise_MouseUp(this, p);
+			MouseEventArgs p = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, Cursor.Position.Y, e.Delta);
+			RaiseMouseUp(this, p);
 		}
 
 		private void OnMouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			MouseEventArgs p = null;
-			p = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, Cursor.Position.Y, e.Delta);
-			raise_MouseDown(this, p);
+			MouseEventArgs p = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, Cursor.Position.Y, e.Delta);
+			RaiseMouseDown(this, p);
 		}
 
 		private void OnEnabledChanged(object sender, System.EventArgs e)
@@ -236,8 +234,7 @@ namespace AnimUI
 			}
 
 			// Keeps the checkbox black while the rest of the card greys out when disabled.
-			Color temp = Color.Black;
-			m_Enabled.ForeColor = temp;
+			m_Enabled.ForeColor = Color.Black;
 
 			// Moves focus three levels up, off the checkbox, so that container keeps receiving
 			// input such as the wheel.
@@ -249,16 +246,15 @@ namespace AnimUI
 
 		private void OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			MouseEventArgs p = null;
-			p = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, Cursor.Position.Y, e.Delta);
-			raise_MouseMove(this, p);
+			MouseEventArgs p = new MouseEventArgs(e.Button, e.Clicks, Cursor.Position.X, Cursor.Position.Y, e.Delta);
+			RaiseMouseMove(this, p);
 		}
 
 		private void InitializeComponent()
 		{
-			System.Windows.Forms.Panel m_Item = null;
-			System.Windows.Forms.Label m_ModAuthorLbl = null;
-			System.Windows.Forms.Label m_ModVersionLbl = null;
+			System.Windows.Forms.Panel MainPanel = null;
+			System.Windows.Forms.Label ModAuthorLbl = null;
+			System.Windows.Forms.Label ModVersionLbl = null;
 
 			m_Enabled = new System.Windows.Forms.CheckBox();
 			m_Author = new System.Windows.Forms.Label();
@@ -266,36 +262,36 @@ namespace AnimUI
 			m_Description = new System.Windows.Forms.Label();
 			m_Title = new System.Windows.Forms.Label();
 			m_IconPanel = new System.Windows.Forms.PictureBox();
-			m_Item = new System.Windows.Forms.Panel();
-			m_ModAuthorLbl = new System.Windows.Forms.Label();
-			m_ModVersionLbl = new System.Windows.Forms.Label();
-			m_Item.SuspendLayout();
+			MainPanel = new System.Windows.Forms.Panel();
+			ModAuthorLbl = new System.Windows.Forms.Label();
+			ModVersionLbl = new System.Windows.Forms.Label();
+			MainPanel.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(m_IconPanel)).BeginInit();
 			this.SuspendLayout();
 
 			//
 			// MainPanel
 			//
-			m_Item.BackColor = Color.White;
-			m_Item.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			m_Item.Controls.Add(this.m_Enabled);
-			m_Item.Controls.Add(this.m_Author);
-			m_Item.Controls.Add(this.m_Version);
-			m_Item.Controls.Add(this.m_Description);
-			m_Item.Controls.Add(m_ModAuthorLbl);
-			m_Item.Controls.Add(m_ModVersionLbl);
-			m_Item.Controls.Add(this.m_Title);
-			m_Item.Controls.Add(this.m_IconPanel);
-			m_Item.Dock = System.Windows.Forms.DockStyle.Fill;
-			m_Item.Location = new System.Drawing.Point(0, 0);
-			m_Item.MaximumSize = new System.Drawing.Size(30000, 120);
-			m_Item.MinimumSize = new System.Drawing.Size(2, 120);
-			m_Item.Name = "MainPanel";
-			m_Item.Size = new System.Drawing.Size(440, 120);
-			m_Item.TabIndex = 0;
-			m_Item.MouseDown += new System.Windows.Forms.MouseEventHandler(OnMouseDown);
-			m_Item.MouseMove += new System.Windows.Forms.MouseEventHandler(OnMouseMove);
-			m_Item.MouseUp += new System.Windows.Forms.MouseEventHandler(OnMouseUp);
+			MainPanel.BackColor = Color.White;
+			MainPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+			MainPanel.Controls.Add(this.m_Enabled);
+			MainPanel.Controls.Add(this.m_Author);
+			MainPanel.Controls.Add(this.m_Version);
+			MainPanel.Controls.Add(this.m_Description);
+			MainPanel.Controls.Add(ModAuthorLbl);
+			MainPanel.Controls.Add(ModVersionLbl);
+			MainPanel.Controls.Add(this.m_Title);
+			MainPanel.Controls.Add(this.m_IconPanel);
+			MainPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+			MainPanel.Location = new System.Drawing.Point(0, 0);
+			MainPanel.MaximumSize = new System.Drawing.Size(30000, 120);
+			MainPanel.MinimumSize = new System.Drawing.Size(2, 120);
+			MainPanel.Name = "MainPanel";
+			MainPanel.Size = new System.Drawing.Size(440, 120);
+			MainPanel.TabIndex = 0;
+			MainPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(OnMouseDown);
+			MainPanel.MouseMove += new System.Windows.Forms.MouseEventHandler(OnMouseMove);
+			MainPanel.MouseUp += new System.Windows.Forms.MouseEventHandler(OnMouseUp);
 
 			//
 			// m_Enabled
@@ -356,28 +352,28 @@ namespace AnimUI
 			//
 			// label2 (Author)
 			//
-			m_ModAuthorLbl.Location = new System.Drawing.Point(120, 46);
-			m_ModAuthorLbl.Name = "label2";
-			m_ModAuthorLbl.Size = new System.Drawing.Size(48, 13);
-			m_ModAuthorLbl.TabIndex = 4;
-			m_ModAuthorLbl.Text = "Author:";
-			m_ModAuthorLbl.TextAlign = System.Drawing.ContentAlignment.TopRight;
-			m_ModAuthorLbl.MouseDown += new System.Windows.Forms.MouseEventHandler(OnMouseDown);
-			m_ModAuthorLbl.MouseMove += new System.Windows.Forms.MouseEventHandler(OnMouseMove);
-			m_ModAuthorLbl.MouseUp += new System.Windows.Forms.MouseEventHandler(OnMouseUp);
+			ModAuthorLbl.Location = new System.Drawing.Point(120, 46);
+			ModAuthorLbl.Name = "label2";
+			ModAuthorLbl.Size = new System.Drawing.Size(48, 13);
+			ModAuthorLbl.TabIndex = 4;
+			ModAuthorLbl.Text = "Author:";
+			ModAuthorLbl.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			ModAuthorLbl.MouseDown += new System.Windows.Forms.MouseEventHandler(OnMouseDown);
+			ModAuthorLbl.MouseMove += new System.Windows.Forms.MouseEventHandler(OnMouseMove);
+			ModAuthorLbl.MouseUp += new System.Windows.Forms.MouseEventHandler(OnMouseUp);
 
 			//
 			// label1 (Version)
 			//
-			m_ModVersionLbl.Location = new System.Drawing.Point(120, 29);
-			m_ModVersionLbl.Name = "label1";
-			m_ModVersionLbl.Size = new System.Drawing.Size(48, 12);
-			m_ModVersionLbl.TabIndex = 3;
-			m_ModVersionLbl.Text = "Version:";
-			m_ModVersionLbl.TextAlign = System.Drawing.ContentAlignment.TopRight;
-			m_ModVersionLbl.MouseDown += new System.Windows.Forms.MouseEventHandler(OnMouseDown);
-			m_ModVersionLbl.MouseMove += new System.Windows.Forms.MouseEventHandler(OnMouseMove);
-			m_ModVersionLbl.MouseUp += new System.Windows.Forms.MouseEventHandler(OnMouseUp);
+			ModVersionLbl.Location = new System.Drawing.Point(120, 29);
+			ModVersionLbl.Name = "label1";
+			ModVersionLbl.Size = new System.Drawing.Size(48, 12);
+			ModVersionLbl.TabIndex = 3;
+			ModVersionLbl.Text = "Version:";
+			ModVersionLbl.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			ModVersionLbl.MouseDown += new System.Windows.Forms.MouseEventHandler(OnMouseDown);
+			ModVersionLbl.MouseMove += new System.Windows.Forms.MouseEventHandler(OnMouseMove);
+			ModVersionLbl.MouseUp += new System.Windows.Forms.MouseEventHandler(OnMouseUp);
 
 			//
 			// m_Title
@@ -413,14 +409,14 @@ namespace AnimUI
 			//
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.Controls.Add(m_Item);
+			this.Controls.Add(MainPanel);
 			this.Margin = new System.Windows.Forms.Padding(0);
 			this.MaximumSize = new System.Drawing.Size(30000, 120);
 			this.MinimumSize = new System.Drawing.Size(440, 120);
 			this.Name = "ModControl";
 			this.Size = new System.Drawing.Size(440, 120);
-			m_Item.ResumeLayout(false);
-			m_Item.PerformLayout();
+			MainPanel.ResumeLayout(false);
+			MainPanel.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.m_IconPanel)).EndInit();
 			this.ResumeLayout(false);
 		}
