@@ -420,9 +420,9 @@ namespace AnimUI
 			System.Windows.Forms.Panel MainPanel = null;
 			System.Windows.Forms.GroupBox DiagnosticsGroup = null;
 			System.Windows.Forms.GroupBox ModsPanel = null;
-			System.Windows.Forms.GroupBox groupBox2 = null;
+			System.Windows.Forms.GroupBox DirectoryGroup = null;
 			System.Windows.Forms.Button EnvSetup = null;
-			System.Windows.Forms.Button button2 = null;
+			System.Windows.Forms.Button BrowseDir = null;
 			System.Windows.Forms.ContextMenuStrip cmsDiagnostics = null;
 			System.Windows.Forms.ToolStripMenuItem copySelectedToClipboardToolStripMenuItem = null;
 			System.Windows.Forms.ToolStripMenuItem saveToFileToolStripMenuItem = null;
@@ -436,22 +436,6 @@ namespace AnimUI
 			System.ComponentModel.ComponentResourceManager resources = null;
 			System.Windows.Forms.Button RemoveDir = null;
 			System.Windows.Forms.Button LoadMod = null;
-			EnvSetup = null;
-			button2 = null;
-			DiagnosticsGroup = null;
-			RemoveDir = null;
-			columnHeader2 = null;
-			columnHeader1 = null;
-			cmsDiagnostics = null;
-			copySelectedToClipboardToolStripMenuItem = null;
-			copyAllToClipboardToolStripMenuItem = null;
-			saveToFileToolStripMenuItem = null;
-			saveAllToFileToolStripMenuItem = null;
-			toolStripSeparator1 = null;
-			clearToolStripMenuItem = null;
-			DiagnosticsSmallIcons = null;
-			ModsPanel = null;
-			MainPanel = null;
 			this.components = new System.ComponentModel.Container();
 			resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
 			this.m_Launcher = new System.Windows.Forms.Button();
@@ -463,9 +447,9 @@ namespace AnimUI
 			MainPanel = new System.Windows.Forms.Panel();
 			EnvSetup = new System.Windows.Forms.Button();
 			LoadMod = new System.Windows.Forms.Button();
-			groupBox2 = new System.Windows.Forms.GroupBox();
+			DirectoryGroup = new System.Windows.Forms.GroupBox();
 			RemoveDir = new System.Windows.Forms.Button();
-			button2 = new System.Windows.Forms.Button();
+			BrowseDir = new System.Windows.Forms.Button();
 			DiagnosticsGroup = new System.Windows.Forms.GroupBox();
 			columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			columnHeader2 = new System.Windows.Forms.ColumnHeader();
@@ -479,7 +463,7 @@ namespace AnimUI
 			DiagnosticsSmallIcons = new System.Windows.Forms.ImageList(this.components);
 			ModsPanel = new System.Windows.Forms.GroupBox();
 			MainPanel.SuspendLayout();
-			groupBox2.SuspendLayout();
+			DirectoryGroup.SuspendLayout();
 			DiagnosticsGroup.SuspendLayout();
 			cmsDiagnostics.SuspendLayout();
 			ModsPanel.SuspendLayout();
@@ -491,7 +475,7 @@ namespace AnimUI
 			MainPanel.Controls.Add(this.m_AnimErrCorrection);
 			MainPanel.Controls.Add(EnvSetup);
 			MainPanel.Controls.Add(LoadMod);
-			MainPanel.Controls.Add(groupBox2);
+			MainPanel.Controls.Add(DirectoryGroup);
 			MainPanel.Controls.Add(DiagnosticsGroup);
 			MainPanel.Controls.Add(this.m_ProcessMods);
 			MainPanel.Controls.Add(ModsPanel);
@@ -546,19 +530,19 @@ namespace AnimUI
 			LoadMod.UseVisualStyleBackColor = true;
 			LoadMod.Click += new EventHandler(this.OnLoadClick);
 			// 
-			// groupBox2
+			// DirectoryGroup
 			// 
-			groupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			DirectoryGroup.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			groupBox2.Controls.Add(RemoveDir);
-			groupBox2.Controls.Add(button2);
-			groupBox2.Controls.Add(this.m_Directory);
-			groupBox2.Location = new System.Drawing.Point(8, 8);
-			groupBox2.Name = "groupBox2";
-			groupBox2.Size = new System.Drawing.Size(577, 48);
-			groupBox2.TabIndex = 5;
-			groupBox2.TabStop = false;
-			groupBox2.Text = "Current Morrowind Directory";
+			DirectoryGroup.Controls.Add(RemoveDir);
+			DirectoryGroup.Controls.Add(BrowseDir);
+			DirectoryGroup.Controls.Add(this.m_Directory);
+			DirectoryGroup.Location = new System.Drawing.Point(8, 8);
+			DirectoryGroup.Name = "groupBox2";
+			DirectoryGroup.Size = new System.Drawing.Size(577, 48);
+			DirectoryGroup.TabIndex = 5;
+			DirectoryGroup.TabStop = false;
+			DirectoryGroup.Text = "Current Morrowind Directory";
 			// 
 			// RemoveDir
 			// 
@@ -571,16 +555,16 @@ namespace AnimUI
 			RemoveDir.UseVisualStyleBackColor = true;
 			RemoveDir.Click += new EventHandler(this.OnRemoveDirectoryClick);
 			// 
-			// button2
+			// BrowseDir
 			// 
-			button2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			button2.Location = new System.Drawing.Point(449, 16);
-			button2.Name = "button2";
-			button2.Size = new System.Drawing.Size(56, 23);
-			button2.TabIndex = 1;
-			button2.Text = "Browse";
-			button2.UseVisualStyleBackColor = true;
-			button2.Click += new EventHandler(this.OnBrowseMorrowindDirectories);
+			BrowseDir.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			BrowseDir.Location = new System.Drawing.Point(449, 16);
+			BrowseDir.Name = "button2";
+			BrowseDir.Size = new System.Drawing.Size(56, 23);
+			BrowseDir.TabIndex = 1;
+			BrowseDir.Text = "Browse";
+			BrowseDir.UseVisualStyleBackColor = true;
+			BrowseDir.Click += new EventHandler(this.OnBrowseMorrowindDirectories);
 			// 
 			// m_Directory
 			// 
@@ -745,7 +729,7 @@ namespace AnimUI
 			this.Resize += new EventHandler(this.OnResize);
 			this.Move += new EventHandler(this.OnMove);
 			MainPanel.ResumeLayout(false);
-			groupBox2.ResumeLayout(false);
+			DirectoryGroup.ResumeLayout(false);
 			DiagnosticsGroup.ResumeLayout(false);
 			cmsDiagnostics.ResumeLayout(false);
 			ModsPanel.ResumeLayout(false);
@@ -841,7 +825,6 @@ namespace AnimUI
 							"SOFTWARE\\Wow6432Node\\Bethesda Softworks\\Morrowind");
 					}
 
-					Path = null;
 					// A missing key or a missing value both leave Path null, which leads to the
 					// warning below.
 					if(Morrowind != null)
@@ -889,8 +872,7 @@ namespace AnimUI
 		/// <param name="List">Collection of diagnostic messages to be copied.</param>
 		private void CopyDiagnosticsToClipboard(System.Collections.IEnumerable List)
 		{
-			string Clip = null;
-			Clip = "";
+			string Clip = "";
 			foreach(System.Windows.Forms.ListViewItem Item in List)
 				Clip = Clip + Item.SubItems[2].Text + Item.SubItems[1].Text + "\r\n";
 			// An empty collection leaves the clipboard untouched instead of clearing it.
@@ -974,7 +956,6 @@ namespace AnimUI
 		private void OnBrowseMorrowindDirectories(object sender, EventArgs e)
 		{
 			string NewDir = null;
-			NewDir = null;
 			uint i;
 			using(FolderBrowserDialog browser = new FolderBrowserDialog())
 			{

@@ -90,10 +90,7 @@ namespace AnimUI
             {
                 try
                 {
-                   if (disposing)
-                        base.Dispose(true);
-                    else
-                        base.Dispose(false);
+                    base.Dispose(disposing);
                 }
                 finally
                 {
@@ -158,7 +155,7 @@ namespace AnimUI
             this.m_Medium = new System.Windows.Forms.ToolStripMenuItem();
             this.m_Small = new System.Windows.Forms.ToolStripMenuItem();
             System.Windows.Forms.ToolStripSeparator Separator = new System.Windows.Forms.ToolStripSeparator();
-            System.Windows.Forms.ToolStripMenuItem m_ScrollSpeed = new System.Windows.Forms.ToolStripMenuItem();
+            System.Windows.Forms.ToolStripMenuItem ScrollSpeed = new System.Windows.Forms.ToolStripMenuItem();
             this.m_List = new System.Windows.Forms.TableLayoutPanel();
             this.m_DragBar = new System.Windows.Forms.Panel();
             this.m_Buffer = new System.Windows.Forms.PictureBox();
@@ -174,7 +171,7 @@ namespace AnimUI
                 this.m_Medium,
                 this.m_Small,
                 Separator,
-                m_ScrollSpeed,
+                ScrollSpeed,
             });
             ContextMenu.Name = "ContextMenu";
             ContextMenu.Size = new System.Drawing.Size(158, 98);
@@ -205,12 +202,12 @@ namespace AnimUI
             Separator.Name = "Separator";
             Separator.Size = new System.Drawing.Size(154, 6);
             // 
-            // m_ScrollSpeed
+            // ScrollSpeed
             // 
-            m_ScrollSpeed.Name = "m_ScrollSpeed";
-            m_ScrollSpeed.Size = new System.Drawing.Size(157, 22);
-            m_ScrollSpeed.Text = "Set Scroll Speed";
-            m_ScrollSpeed.Click += new EventHandler(OnSetScrollSpeed);
+            ScrollSpeed.Name = "m_ScrollSpeed";
+            ScrollSpeed.Size = new System.Drawing.Size(157, 22);
+            ScrollSpeed.Text = "Set Scroll Speed";
+            ScrollSpeed.Click += new EventHandler(OnSetScrollSpeed);
             // 
             // m_List
             // 
@@ -319,7 +316,7 @@ namespace AnimUI
                 this.m_List.PointToClient(Cursor.Position));
             
             // If we ARE over a Mod control...
-            if ((Under != null) && (!(Under.GetType().GetInterface(typeof(IModControl).ToString()) == null)))
+            if ((Under != null) && (Under.GetType().GetInterface(typeof(IModControl).ToString()) != null))
             {
 
                 // If the Mod is a base-anim, put the draggler above it.
@@ -382,7 +379,7 @@ namespace AnimUI
                 return;
 
             // Only handle mod controls of this list.
-            if (!(sender.GetType().GetInterface(typeof(IModControl).ToString()) == null)
+            if (sender.GetType().GetInterface(typeof(IModControl).ToString()) != null
                 && (m_Mods.Contains((IModControl)sender)))
             {
                 // Must set focus, else no scroll-wheel action.

@@ -38,7 +38,7 @@ namespace AnimUI
 					Config.ScrollSpeed = (UInt16)m_Scroll.Maximum;
 				}
 
-				m_Scroll.Value = (int)Config.ScrollSpeed;
+				m_Scroll.Value = Config.ScrollSpeed;
 			}
 			catch
 			{
@@ -70,7 +70,7 @@ namespace AnimUI
 			this.m_Scroll.TabIndex = 0;
 			this.m_Scroll.TickFrequency = 10;
 			this.m_Scroll.Value = 10;
-			this.m_Scroll.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnValueChanged);
+			this.m_Scroll.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnScrollMouseUp);
 			//
 			// ModListScrollSpeedDialog
 			//
@@ -96,7 +96,7 @@ namespace AnimUI
 		/// <summary>
 		/// Fires on MouseUp only, so keyboard changes to the trackbar are not saved.
 		/// </summary>
-		private void OnValueChanged(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void OnScrollMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			Config.ScrollSpeed = (UInt16)m_Scroll.Value;
 			Close();
