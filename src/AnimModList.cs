@@ -115,42 +115,42 @@ namespace AnimUI
 		#endregion
 
 		// Special Variable handling for the Xml file
-		public static Boolean IsEnabled(Mod Index)
+		public static Boolean IsEnabled(Mod Item)
 		{
 			Threading.ThreadLocker.AutoLock AutoLock = new Threading.ThreadLocker.AutoLock(m_Lock);
 			try
 			{ 
 				// The base animations count as always enabled, whatever is stored.
-				if (Index.IsBaseAnims)
+				if (Item.IsBaseAnims)
 					return true;
 
 				// Asking about an unknown mod adds it, disabled, to the end of the list, so this
 				// getter changes the list and the order.
-				if (m_ModsEnabled.ContainsKey(Index) == false)
+				if (m_ModsEnabled.ContainsKey(Item) == false)
 				{
-					m_ModsEnabled[Index] = false;
-					m_ModsSorted.Add(Index);
+					m_ModsEnabled[Item] = false;
+					m_ModsSorted.Add(Item);
 				}
-				return m_ModsEnabled[Index];
+				return m_ModsEnabled[Item];
 			}
 			finally { AutoLock.Dispose(); }	
 		}
 
-		public static void SetIsEnabled(Mod Index, Boolean Value)
+		public static void SetIsEnabled(Mod Item, Boolean Value)
 		{
 			Threading.ThreadLocker.AutoLock AutoLock = new Threading.ThreadLocker.AutoLock(m_Lock);
 			try
 			{ 
 				// The base animations are noted only the first time they are added here;
 				// GetAllModsSorted expects them at index 0.
-				if (m_ModsSorted.Contains(Index) == false)
+				if (m_ModsSorted.Contains(Item) == false)
 				{
-					if (Index.IsBaseAnims)
-						m_BaseAnims = Index;
+					if (Item.IsBaseAnims)
+						m_BaseAnims = Item;
 
-					m_ModsSorted.Add(Index);
+					m_ModsSorted.Add(Item);
 				}
-				m_ModsEnabled[Index] = Value; 
+				m_ModsEnabled[Item] = Value; 
 				Write(); 
 			}
 			finally { AutoLock.Dispose(); }	
@@ -378,7 +378,7 @@ namespace AnimUI
 			{
 				// One folder per BodyType value 0 to 3, named after the value's name and ending in
 				// a backslash.
-				const int GENDER_COUNT = 4;
+				const int GENDER_COUNT = (int)BodyType.MAX;
 				String[] T = new String[GENDER_COUNT];
 				for (UInt32 i = 0; i < GENDER_COUNT; i++)
 					T[i] = m_Directory.Absolute + ((BodyType)i) + "\\";
