@@ -61,9 +61,7 @@ namespace AnimUI
 
         public void Show(string Title)
         {
-            // The style goes back to Continuous because an earlier out-of-range SetProgress may
-            // have left it as Marquee.
-            m_Progress.Style = ProgressBarStyle.Continuous;
+            // SetProgress(0) also brings the style back to Continuous from an earlier Marquee.
             SetProgress(0);
             this.Text = Title;
             if (m_Parent.WindowState != FormWindowState.Minimized)
